@@ -34,6 +34,7 @@ public static class Program
 			{
 				case "frames": frames(int.Parse(w[1])); break;
 				case "click": press(num(w[1]), num(w[2])); frames(1); release(); break;
+				case "hold": press(num(w[1]), num(w[2])); frames(int.Parse(w[3])); release(); break;
 				case "drag": drag(num(w[1]), num(w[2]), num(w[3]), num(w[4])); break;
 				case "key": key((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); break;
 				case "type": Input.inputString = line.Trim().Substring(4).TrimStart(); frames(1); break;
@@ -128,12 +129,13 @@ public static class Program
 		r.sprite = Sprite.Create(t, new Rect(0, 0, w / (s.x == 0 ? 1 : Math.Abs(s.x)), h / (s.y == 0 ? 1 : Math.Abs(s.y))), new Vector2(0.5f, 0.5f));
 	}
 
-	// A child of a prefab (a Resources path such as prefab/MainMenu), before the game makes the
-	// screen from it: X Y its centre from the prefab's centre in screen pixels (y down), W H its size.
-	// The game reads some hit boxes once, when it builds a screen.
+	// A child of a prefab (a Resources path such as prefab/MainMenu), or the prefab's own object
+	// (child "."), before the game makes the screen from it: X Y its centre from the prefab's centre
+	// in screen pixels (y down), W H its size. The game reads some hit boxes once, when it builds a screen.
 	static void placeprefab(string prefab, string child, float x, float y, float w, float h)
 	{
-		GameObject g = ((GameObject)Resources.Load(prefab, typeof(GameObject))).transform.Find(child).gameObject;
+		GameObject g = (GameObject)Resources.Load(prefab, typeof(GameObject));
+		if (child != ".") g = g.transform.Find(child).gameObject;
 		g.transform.localPosition = new Vector3(x, -y, g.transform.localPosition.z);
 		size(g, w, h, child);
 	}

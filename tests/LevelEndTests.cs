@@ -70,10 +70,8 @@ public class LevelEndTests : MapTestBase
 
 		// held on level 1's box: the map's high scores for it, from the server
 		Vector3 c = GameObject.Find("Map/Spot0/Box").GetComponent<Renderer>().bounds.center;
-		Input.mousePosition = new Vector3(maingame.wxsize / 2f + c.x, maingame.wysize / 2f + c.y, 0);
-		Input.SetMouseButton(0, true);
+		Do("hold " + (maingame.wxsize / 2f + c.x) + " " + (maingame.wysize / 2f - c.y) + " 40");
 		Assert.True(Until(() => maingame.gamestate == maingame.gamestatetopscoresmap));
-		Input.SetMouseButton(0, false);
 		Do("frames 2");
 		Assert.Equal(maingame.gamestatetopscoresmap, maingame.gamestate);
 		Assert.Equal(board.Score.ToString("#,#"), Text("Top_Scores/HighScores/HS0/Score"));

@@ -35,8 +35,7 @@ public abstract class ServerGameTest : GameTest
 		for (int i = 0; i < 11; i++) Lay("Level_Type_Filter", "GameTypes/Type" + i, -810 + 150 * i, -40, 120, 120);
 		for (int i = 0; i < 3; i++) Lay("List_Levels", "Button" + i, 730, 160 + 100 * i, 200, 80);
 		// a list entry is hit-tested on its root
-		GameObject entry = (GameObject)Resources.Load("prefab/List_Levels_Level", typeof(GameObject));
-		entry.GetComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(400, 200), new Rect(0, 0, 400, 200), new Vector2(0.5f, 0.5f));
+		Lay("List_Levels_Level", ".", 0, 0, 400, 200);
 		for (int i = 1; i < 5; i++)
 		{
 			Lay("List_Levels_Level_Large", "Button" + i, -460 + 200 * i, 410, 160, 60);
