@@ -6,19 +6,22 @@ using Xunit;
 
 /// <summary>
 /// Facebook: login, level requests sent to friends, received, deleted; share. The stand-in keeps
-/// its accounts and requests for the whole run, so each test logs in accounts of its own.
+/// its accounts and requests in a file in the test's folder.
 /// </summary>
 public class FacebookTests : JobTest
 {
 	public FacebookTests()
 	{
 		FB.LogOut();
+		Environment.SetEnvironmentVariable("FB_DATA_PATH", dir);
 	}
 
 	public override void Dispose()
 	{
 		FB.LogOut();
 		Environment.SetEnvironmentVariable("FB_ACCOUNT", null);
+		Environment.SetEnvironmentVariable("FB_DATA_PATH", null);
+		Environment.SetEnvironmentVariable("DEVICE_ID", null);
 		base.Dispose();
 	}
 
@@ -82,6 +85,7 @@ public class FacebookTests : JobTest
 
 		// bob's device: logged in before, the game starts on a fresh save folder
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", System.IO.Path.Combine(dir, "bob"));
+		Environment.SetEnvironmentVariable("DEVICE_ID", "bob");
 		Restart(() => login(bob));
 		Lay("FB_Level_Request", "Button1", 0, 260, 200, 100);
 		Do("click 960 540", "frames 10");

@@ -1,5 +1,6 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements) as the game calls it. A placement is always
 // ready, and a shown video ends Finished (watched) in a later frame (through EngineLoop.Post).
+// Showing writes a line through Debug.Log, as the device would show the ad.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -25,6 +26,7 @@ namespace UnityEngine.Advertisements
 
 		public static void Show(string placementId, ShowOptions showOptions)
 		{
+			Debug.Log("Ad: video " + placementId + " shown");
 			EngineLoop.Post(() => {
 				if (showOptions != null && showOptions.resultCallback != null)
 				{

@@ -1,7 +1,8 @@
 // Stand-in for the Google Mobile Ads plugin (GoogleMobileAds.Api) as the game calls it. No ads are
 // fetched: loading succeeds and showing plays through, each raising the events the game
 // subscribes to in a later frame (through UnityEngine.EngineLoop.Post). A rewarded video is
-// always watched to the end and rewarded.
+// always watched to the end and rewarded. Showing writes a line through Debug.Log, as the device
+// would show the ad.
 using System;
 using UnityEngine;
 
@@ -52,6 +53,7 @@ namespace GoogleMobileAds.Api
 
 		public void Show()
 		{
+			Debug.Log("Ad: banner shown");
 		}
 
 		public void Destroy()
@@ -93,6 +95,7 @@ namespace GoogleMobileAds.Api
 				return;
 			}
 			loaded = false;
+			Debug.Log("Ad: interstitial shown");
 			EngineLoop.Post(() => {
 				if (OnAdClosed != null)
 				{
@@ -153,6 +156,7 @@ namespace GoogleMobileAds.Api
 				return;
 			}
 			loaded = false;
+			Debug.Log("Ad: rewarded video shown");
 			EngineLoop.Post(() => {
 				raise(OnAdOpening);
 				raise(OnAdStarted);

@@ -1,10 +1,14 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity) as the game calls it. No network: a
 // login logs in a local account named by the environment setting FB_ACCOUNT ("player" when it is
-// not set). The accounts and the app requests sent between them are kept in memory; an account's
-// friends are the other accounts that logged in. Every callback comes in a later frame (through
-// UnityEngine.EngineLoop.Post).
+// not set). The accounts and the app requests sent between them are kept in one file,
+// fbaccounts.json in the folder that FB_DATA_PATH names (the system's temporary folder when it is
+// not set), read and written at each call, so that runs of the game on two devices reach each
+// other; an account's friends are the other accounts that logged in. Every callback comes in a
+// later frame (through UnityEngine.EngineLoop.Post).
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 using Facebook.MiniJSON;
 using UnityEngine;
 
@@ -62,18 +66,43 @@ namespace Facebook.Unity
 			public string id;
 			public string message;
 			public string data;
-			public Account from;
+			public string fromname;
+			public string fromid;
 		}
 
-		static readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
-		static Account user;
-		static long nextrequest = 1;
+		// what the file holds: the accounts by name, and the number of the next request
+		class Store
+		{
+			public Dictionary<string, Account> accounts = new Dictionary<string, Account>();
+			public long nextrequest = 1;
+		}
+
+		static readonly JsonSerializerOptions fields = new JsonSerializerOptions { IncludeFields = true };
+		// the account logged in on this device, by name
+		static string user;
 
 		public static bool IsInitialized { get; private set; }
 
 		public static bool IsLoggedIn
 		{
 			get { return user != null; }
+		}
+
+		static string file()
+		{
+			string folder = Environment.GetEnvironmentVariable("FB_DATA_PATH");
+			return Path.Combine(string.IsNullOrEmpty(folder) ? Path.GetTempPath() : folder, "fbaccounts.json");
+		}
+
+		static Store load()
+		{
+			string f = file();
+			return File.Exists(f) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(f), fields) : new Store();
+		}
+
+		static void save(Store store)
+		{
+			File.WriteAllText(file(), JsonSerializer.Serialize(store, fields));
 		}
 
 		public static void Init(Action onInitComplete, Action<bool> onHideUnity, string authResponse)
@@ -148,14 +177,14 @@ namespace Facebook.Unity
 			{
 				name = "player";
 			}
-			Account account;
-			if (!accounts.TryGetValue(name, out account))
+			Store store = load();
+			if (!store.accounts.ContainsKey(name))
 			{
-				account = new Account { id = accountid(name), name = name };
-				accounts[name] = account;
+				store.accounts[name] = new Account { id = accountid(name), name = name };
+				save(store);
 			}
-			user = account;
-			return Result.ok(new Dictionary<string, object> { { "user_id", user.id } });
+			user = name;
+			return Result.ok(new Dictionary<string, object> { { "user_id", store.accounts[name].id } });
 		}
 
 		// A fixed number for each name, as Facebook ids are numbers.
@@ -175,25 +204,28 @@ namespace Facebook.Unity
 			{
 				return Result.error("Not logged in");
 			}
+			Store store = load();
 			if (method == HttpMethod.GET && query == "/me")
 			{
-				return me(formData);
+				return me(store, store.accounts[user], formData);
 			}
 			if (method == HttpMethod.DELETE)
 			{
-				Request request = user.requests.Find(r => r.id == query);
+				List<Request> requests = store.accounts[user].requests;
+				Request request = requests.Find(r => r.id == query);
 				if (request == null)
 				{
 					return Result.error("Unknown request");
 				}
-				user.requests.Remove(request);
+				requests.Remove(request);
+				save(store);
 				return Result.ok(new Dictionary<string, object> { { "success", true } });
 			}
 			return Result.error("Unknown path");
 		}
 
 		// Answers the top-level fields asked for; fields the account has no value for are left out.
-		static Result me(IDictionary<string, string> formData)
+		static Result me(Store store, Account user, IDictionary<string, string> formData)
 		{
 			string fields;
 			if (formData == null || !formData.TryGetValue("fields", out fields))
@@ -212,9 +244,9 @@ namespace Facebook.Unity
 					break;
 				case "friends":
 					var friends = new List<object>();
-					foreach (Account account in accounts.Values)
+					foreach (Account account in store.accounts.Values)
 					{
-						if (account != user)
+						if (account.name != user.name)
 						{
 							friends.Add(new Dictionary<string, object> { { "first_name", account.name }, { "id", account.id } });
 						}
@@ -231,7 +263,7 @@ namespace Facebook.Unity
 								{ "id", request.id },
 								{ "message", request.message },
 								{ "data", request.data },
-								{ "from", new Dictionary<string, object> { { "name", request.from.name }, { "id", request.from.id } } }
+								{ "from", new Dictionary<string, object> { { "name", request.fromname }, { "id", request.fromid } } }
 							});
 						}
 						raw["apprequests"] = new Dictionary<string, object> { { "data", data } };
@@ -276,18 +308,21 @@ namespace Facebook.Unity
 			{
 				return Result.error("Not logged in");
 			}
+			Store store = load();
+			Account from = store.accounts[user];
 			var ids = to == null ? null : new List<string>(to);
-			string requestid = (nextrequest++).ToString();
+			string requestid = (store.nextrequest++).ToString();
 			var sentto = new List<object>();
-			foreach (Account account in accounts.Values)
+			foreach (Account account in store.accounts.Values)
 			{
-				if (account == user || (ids != null && !ids.Contains(account.id)))
+				if (account == from || (ids != null && !ids.Contains(account.id)))
 				{
 					continue;
 				}
-				account.requests.Add(new Request { id = requestid + "_" + account.id, message = message, data = data, from = user });
+				account.requests.Add(new Request { id = requestid + "_" + account.id, message = message, data = data, fromname = from.name, fromid = from.id });
 				sentto.Add(account.id);
 			}
+			save(store);
 			return Result.ok(new Dictionary<string, object> { { "request", requestid }, { "to", sentto } });
 		}
 	}

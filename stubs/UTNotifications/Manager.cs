@@ -1,7 +1,8 @@
 // Stand-in for UTNotifications (Manager, ReceivedNotification) as the game calls it. Nothing
 // reaches the system: scheduled notifications are kept in memory (Scheduled), a posted local
 // notification is handed back as received, and push registration gives a local id. The events
-// come in a later frame (through UnityEngine.EngineLoop.Post).
+// come in a later frame (through UnityEngine.EngineLoop.Post). Each notification posted,
+// scheduled or cancelled writes a line through Debug.Log, as the device would show it.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -80,6 +81,7 @@ namespace UTNotifications
 			{
 				return;
 			}
+			Debug.Log("Notification: " + title + ": " + text);
 			var notification = new ReceivedNotification(title, text, id, userData);
 			EngineLoop.Post(() => {
 				if (OnNotificationsReceived != null)
@@ -96,11 +98,13 @@ namespace UTNotifications
 				return;
 			}
 			scheduled[id] = new ReceivedNotification(title, text, id, userData);
+			Debug.Log("Notification " + id + " scheduled in " + triggerInSeconds + " s: " + title + ": " + text);
 		}
 
 		public void CancelNotification(int id)
 		{
 			scheduled.Remove(id);
+			Debug.Log("Notification " + id + " cancelled");
 		}
 	}
 }

@@ -112,7 +112,15 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		public static string deviceUniqueIdentifier { get; set; } = "0a1b2c3d4e5f60718293a4b5c6d7e8f9";
+		// the setting DEVICE_ID, so that runs on one machine can be two devices
+		public static string deviceUniqueIdentifier
+		{
+			get
+			{
+				string id = Environment.GetEnvironmentVariable("DEVICE_ID");
+				return string.IsNullOrEmpty(id) ? "0a1b2c3d4e5f60718293a4b5c6d7e8f9" : id;
+			}
+		}
 		public static string deviceModel { get { return "standin"; } }
 		public static string operatingSystem { get { return "Android"; } }
 	}
