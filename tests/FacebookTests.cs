@@ -8,7 +8,7 @@ using Xunit;
 /// Facebook: login, level requests sent to friends, received, deleted; share. The stand-in keeps
 /// its accounts and requests in a file in the test's folder.
 /// </summary>
-public class FacebookTests : JobTest
+public class FacebookTests : ServerGameTest
 {
 	public FacebookTests()
 	{
@@ -69,36 +69,47 @@ public class FacebookTests : JobTest
 	}
 
 	[Fact]
-	public void LevelSharedWithFriendsReachesThemAndIsDeleted()
+	public void LevelSharedWithFriendsReachesThemToDeleteOrPlay()
 	{
 		string amy = account("amy"), bob = account("bob");
 		login(bob);
 		FB.LogOut();
 
-		// amy logs in and shares a level with her friends
+		// amy logs in and shares a level on the server with her friends, twice
+		long level = Seed(7, "Swamp Run");
 		Environment.SetEnvironmentVariable("FB_ACCOUNT", amy);
 		Lay("MainMenu", "Button_FB_Login", -760, -340, 200, 100);
 		ToMainMenu();
 		Click("MainMenu/Button_FB_Login", 10);
-		Call("FBShareLevel", 42L, "Swamp Run");
+		Call("FBShareLevel", level, "Swamp Run");
+		Call("FBShareLevel", level, "Swamp Run");
 		Do("frames 2");
 
 		// bob's device: logged in before, the game starts on a fresh save folder
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", System.IO.Path.Combine(dir, "bob"));
 		Environment.SetEnvironmentVariable("DEVICE_ID", "bob");
 		Restart(() => login(bob));
+		Lay("FB_Level_Request", "Button0", -250, 260, 200, 100);
 		Lay("FB_Level_Request", "Button1", 0, 260, 200, 100);
-		Do("click 960 540", "frames 10");
+		Do("click 960 540");
+		Net();
 		Assert.Equal(maingame.gamestatefblevelrequest, maingame.gamestate);
 		Assert.Equal(amy, Text("FB_Level_Request/Text2"));
 		Assert.Equal("Swamp Run", Text("FB_Level_Request/Text4"));
-		Assert.Equal("42", game.LevelRequestLevelID);
-		Assert.Contains("LevelID:42", requests());
+		Assert.Equal(level.ToString(), game.LevelRequestLevelID);
 
-		// delete: gone from bob's requests, back to the main menu
-		Click("FB_Level_Request/Button1", 90);
+		// delete: one request gone, back to the main menu, whose check shows the other at once
+		Click("FB_Level_Request/Button1", 4);
 		Assert.Equal(maingame.gamestatemainmenu, maingame.gamestate);
-		Assert.DoesNotContain("LevelID:42", requests());
+		Assert.True(Until(() => maingame.gamestate == maingame.gamestatefblevelrequest));
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(requests(), "LevelID:" + level));
+
+		// play: the level comes from the server, the request goes
+		Click("FB_Level_Request/Button0", 90);
+		Net();
+		Assert.Equal(maingame.gamestatelistlevels, maingame.gamestate);
+		Assert.Equal("Swamp Run,", Names());
+		Assert.DoesNotContain("LevelID", requests());
 	}
 
 	[Fact]
