@@ -91,7 +91,9 @@ namespace Facebook.Unity
 		static string file()
 		{
 			string folder = Environment.GetEnvironmentVariable("FB_DATA_PATH");
-			return Path.Combine(string.IsNullOrEmpty(folder) ? Path.GetTempPath() : folder, "fbaccounts.json");
+			if (string.IsNullOrEmpty(folder)) folder = Path.GetTempPath();
+			Directory.CreateDirectory(folder);
+			return Path.Combine(folder, "fbaccounts.json");
 		}
 
 		static Store load()
