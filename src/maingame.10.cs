@@ -697,6 +697,11 @@ public partial class maingame : UnityEngine.MonoBehaviour, UnityEngine.Purchasin
 							board.Spots[a, b].gobjHidden = null;
 						}
 
+						if (board.Spots[a, b].gobjOver != null) {
+							UnityEngine.Object.Destroy(board.Spots[a, b].gobjOver, 0);
+							board.Spots[a, b].gobjOver = null;
+						}
+
 						c = 0;
 						for (; c < 4; c++) {
 							{
