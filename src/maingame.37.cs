@@ -454,6 +454,8 @@ public partial class maingame : MonoBehaviour, IStoreListener {
                 Specials[sn].gobj.GetComponent<SpriteRenderer>().sprite = new Sprite();
             }
             Specials[sn].gobj.GetComponent<SpriteRenderer>().sprite = spritemisc[spritemiscpin];
+            convertscreentodisplayxy(Specials[sn].scrxloc, Specials[sn].scryloc, 1);
+            Specials[sn].gobj.transform.position = new Vector3(convx, convy, specialslayer + 10);
             Specials[sn].gobj.SetActive(true);
         }
         // The direction to the counter is taken with the vertical difference negated, so
