@@ -151,8 +151,8 @@ public partial class maingame : MonoBehaviour, IStoreListener
 				if (pind == 0)
 				{
 					//no previous spaces
-					pstr = pstr.Trim();
-					ostr += pstr + "\n";
+					tstr = tstr.Trim();
+					ostr += tstr + "\n";
 					tstr = string.Empty;
 					pstr = string.Empty;
 					pind = 0;
@@ -1084,6 +1084,10 @@ public partial class maingame : MonoBehaviour, IStoreListener
 				if (gamestatereturnfromvideo == gamestateoutoflives)
 				{
 					initvideowatchedextralife(gamestatelevelintro);
+				}
+				if (gamestatereturnfromvideo == gamestatelistlevelinfo)
+				{
+					gamestate = gamestatelistlevelinfo;
 				}
 
 				break;
