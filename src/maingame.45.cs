@@ -131,10 +131,9 @@ public partial class maingame : MonoBehaviour, IStoreListener
         this.rewardBasedVideo.OnAdStarted += this.HandleRewardBasedVideoStarted;
         this.rewardBasedVideo.OnAdRewarded += this.HandleRewardBasedVideoRewarded;
         this.rewardBasedVideo.OnAdClosed += this.HandleRewardBasedVideoClosed;
-        // Leaving the app runs the same handler as closing, so processadmobvideoreturn can run
-        // twice for one video. That would request a new video a second time and handle the reward
-        // again.
-        this.rewardBasedVideo.OnAdLeavingApplication += this.HandleRewardBasedVideoClosed;
+        // Leaving the app has its own handler; processadmobvideoreturn runs only from the close
+        // handler, once for each video.
+        this.rewardBasedVideo.OnAdLeavingApplication += this.HandleRewardBasedVideoLeftApplication;
 
         //setup interstitial
         videorequest = new AdRequest.Builder().Build();
@@ -239,6 +238,11 @@ public partial class maingame : MonoBehaviour, IStoreListener
     void HandleRewardBasedVideoClosed(object sender, EventArgs args)
     {
         processadmobvideoreturn();
+    }
+
+    // Returned when the video ad leaves the application.
+    void HandleRewardBasedVideoLeftApplication(object sender, EventArgs args)
+    {
     }
 
     void HandleRewardBasedVideoRewarded(object sender, GoogleMobileAds.Api.Reward args)
