@@ -274,6 +274,10 @@ public partial class maingame : MonoBehaviour, IStoreListener
             {
                 initvideowatchedextralife(gamestatelevelintro);
             }
+            if (gamestatereturnfromvideo == gamestatelistlevelinfo)
+            {
+                gamestate = gamestatelistlevelinfo;
+            }
         }
         else//back to wherever else
         {
@@ -285,8 +289,6 @@ public partial class maingame : MonoBehaviour, IStoreListener
             {
                 gamestate = gamestatelevelintro;
             }
-            // The level-info list is only restored here when no reward was given; a reward from
-            // that state has no branch above.
             if (gamestatereturnfromvideo == gamestatelistlevelinfo)
             {
                 gamestate = gamestatelistlevelinfo;
