@@ -245,10 +245,10 @@ public partial class maingame : MonoBehaviour, IStoreListener{
                     // One popup serves two states. When opened, it reveals the reward. When
                     // showing consecutive days, it closes back to the main menu. In any other
                     // state, a valid release is consumed and does nothing.
-                    if (dailyrewardstate == (int) lf.gamestateenum.dailyrewardstateopen) {
+                    if (dailyrewardstate == (int) dailyreward.gamestateenum.dailyrewardstateopen) {
                         initopenreward();
                     }
-                    else if (dailyrewardstate == (int)lf.gamestateenum.dailyrewardstateconsecutivedays)
+                    else if (dailyrewardstate == (int)dailyreward.gamestateenum.dailyrewardstateconsecutivedays)
                     {
                         destroyconsecutivedayspopup();
                         gamestate = gamestatemainmenu;
@@ -298,7 +298,7 @@ public partial class maingame : MonoBehaviour, IStoreListener{
 				if(inputbuttonpressed==0){
                     // The world reward reuses dailyrewardstate. It closes and returns to the map
                     // only in the open state; otherwise the release is consumed without effect.
-                    if (dailyrewardstate == (int)lf.gamestateenum.dailyrewardstateopen)
+                    if (dailyrewardstate == (int)dailyreward.gamestateenum.dailyrewardstateopen)
                     {
                         destroyworldreward();
                         exitplaytomap();

@@ -641,11 +641,11 @@ public partial class maingame : MonoBehaviour,IStoreListener
 			popup = gobjLevelFinal;
 		}
 		// The popup grows in over 0.5 s from the 0 that its init set.
-		if(popup != null && dailyrewardstate != (int)lf.gamestateenum.dailyrewardstateopen){
+		if(popup != null && dailyrewardstate != (int)dailyreward.gamestateenum.dailyrewardstateopen){
 			dailyrewardscale += Time.deltaTime * 2f;
 			if(dailyrewardscale > 1f){
 				dailyrewardscale = 1f;
-				dailyrewardstate = (int)lf.gamestateenum.dailyrewardstateopen;
+				dailyrewardstate = (int)dailyreward.gamestateenum.dailyrewardstateopen;
 			}
 			popup.transform.localScale = new Vector3(dailyrewardscale,dailyrewardscale,1f);
 		}
@@ -653,11 +653,11 @@ public partial class maingame : MonoBehaviour,IStoreListener
 	void handleworldreward(){
 		// The doll grows in over 1 s from the 0 that checkworldrewards set; then the button can
 		// close the popup.
-		if(dailyrewardstate != (int)lf.gamestateenum.dailyrewardstateopen){
+		if(dailyrewardstate != (int)dailyreward.gamestateenum.dailyrewardstateopen){
 			dailyrewardscale += Time.deltaTime * 1f;
 			if(dailyrewardscale > 1f){
 				dailyrewardscale = 1f;
-				dailyrewardstate = (int)lf.gamestateenum.dailyrewardstateopen;
+				dailyrewardstate = (int)dailyreward.gamestateenum.dailyrewardstateopen;
 			}
 			GameObject.Find("World_Reward/Doll").transform.localScale = new Vector3(dailyrewardscale,dailyrewardscale,1f);
 		}

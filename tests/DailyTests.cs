@@ -53,9 +53,9 @@ public class DailyTests : ServerGameTest
 	// the reward pop-up counts to the new streak, opens the chest on the button, then closes
 	void Reward()
 	{
-		Assert.True(Until(() => game.dailyrewardstate == (int)lf.gamestateenum.dailyrewardstateopen));
+		Assert.True(Until(() => game.dailyrewardstate == (int)dailyreward.gamestateenum.dailyrewardstateopen));
 		Click("Daily_Reward/Button0");
-		Assert.True(Until(() => game.dailyrewardstate == (int)lf.gamestateenum.dailyrewardstateconsecutivedays, 300));
+		Assert.True(Until(() => game.dailyrewardstate == (int)dailyreward.gamestateenum.dailyrewardstateconsecutivedays, 300));
 		Click("Daily_Reward/Button0", 5);
 		Assert.Equal(maingame.gamestatemainmenu, maingame.gamestate);
 	}

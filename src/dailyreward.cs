@@ -2,7 +2,7 @@
 /// States of the daily reward popup, kept in maingame.dailyrewardstate; the world reward popup
 /// reuses the open state once it has grown in.
 /// </summary>
-public class lf
+public class dailyreward
 {
 	public enum gamestateenum
 	{
