@@ -816,7 +816,7 @@ public partial class maingame : MonoBehaviour, IStoreListener
 			return(false);
 		}
 
-		if (SolveBoard.Spots[x2,y2].wall==0)
+		if (SolveBoard.Spots[x2,y2].wall==walliswall)
 		{
 			return(false);
 		}

@@ -8,7 +8,7 @@ public partial class maingame : MonoBehaviour, IStoreListener
     /// </summary>
     private void setremovespot(MVBoard board, int xloc, int yloc, int item, int type)
     {
-        if(board.Spots[xloc,yloc].wall == 0)
+        if(board.Spots[xloc,yloc].wall == walliswall)
         {
             return;
         }
@@ -91,7 +91,7 @@ public partial class maingame : MonoBehaviour, IStoreListener
     /// </summary>
     private void setdollspot(MVBoard board, int xloc, int yloc, int item, int type, bool force, bool play)
     {
-        if(board.Spots[xloc,yloc].wall == 0)
+        if(board.Spots[xloc,yloc].wall == walliswall)
         {
             return;
         }

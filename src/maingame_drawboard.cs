@@ -198,12 +198,12 @@ public partial class maingame : MonoBehaviour, IStoreListener
 				board.Spots[j, i].scryloc = gameboardscreeny - 504f + 56f + (float)(i - 1) * 112f;
 				if (j == 0 || j == 10 || i == 0 || i == 10)
 				{
-					board.Spots[j, i].wall = 0;
+					board.Spots[j, i].wall = walliswall;
 					board.Spots[j, i].wallpiece = 2;
 				}
 				else
 				{
-					board.Spots[j, i].wall = 1;
+					board.Spots[j, i].wall = wallisopen;
 					// An odd coordinate sum picks wallpiece 0 and an even sum picks 1. setgridspot
 					// uses the same rule when reopening a cell.
 					if ((j + i) % 2 == 1)
@@ -263,7 +263,7 @@ public partial class maingame : MonoBehaviour, IStoreListener
 			return;
 		}
 		board.Spots[xloc, yloc].wall = open;
-		if (open == 1)
+		if (open == wallisopen)
 		{
 			if ((xloc + yloc) % 2 == 1)
 			{
@@ -389,7 +389,7 @@ public partial class maingame : MonoBehaviour, IStoreListener
 	private void setoverspot(MVBoard board, int xloc, int yloc, int item, int type, bool play)
 	{
 		// Overlays need wall 1; cells with wall 0 are skipped.
-		if (board.Spots[xloc, yloc].wall == 0)
+		if (board.Spots[xloc, yloc].wall == walliswall)
 		{
 			return;
 		}

@@ -575,7 +575,7 @@ public partial class maingame : MonoBehaviour, IStoreListener
                     {
                         if (mx > board.Spots[i, j].scrxloc - 56f && mx < board.Spots[i, j].scrxloc + 56f && my > board.Spots[i, j].scryloc - 56f && my < board.Spots[i, j].scryloc + 56f)
                         {
-                            if (board.Spots[i, j].wall == 0)
+                            if (board.Spots[i, j].wall == walliswall)
                             {
                                 buildtype = buildtypeopen;
                             }

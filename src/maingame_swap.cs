@@ -566,7 +566,7 @@ public partial class maingame : MonoBehaviour, IStoreListener
 				// and not a pin.
 				if(!board.Spots[dragspotx-1,dragspoty].active)
 					return;
-				if(board.Spots[dragspotx-1,dragspoty].wall==0)
+				if(board.Spots[dragspotx-1,dragspoty].wall==walliswall)
 					return;
 				if(board.Spots[dragspotx-1,dragspoty].overactive)
 					return;
@@ -593,7 +593,7 @@ public partial class maingame : MonoBehaviour, IStoreListener
 			}
 			if(!board.Spots[dragspotx+1,dragspoty].active)
 				return;
-			if(board.Spots[dragspotx+1,dragspoty].wall==0)
+			if(board.Spots[dragspotx+1,dragspoty].wall==walliswall)
 				return;
 			if(board.Spots[dragspotx+1,dragspoty].overactive)
 				return;
@@ -618,7 +618,7 @@ public partial class maingame : MonoBehaviour, IStoreListener
 		{
 			if(!board.Spots[dragspotx,dragspoty-1].active)
 				return;
-			if(board.Spots[dragspotx,dragspoty-1].wall==0)
+			if(board.Spots[dragspotx,dragspoty-1].wall==walliswall)
 				return;
 			if(board.Spots[dragspotx,dragspoty-1].overactive)
 				return;
@@ -641,7 +641,7 @@ public partial class maingame : MonoBehaviour, IStoreListener
 		}
 		if(!board.Spots[dragspotx,dragspoty+1].active)
 			return;
-		if(board.Spots[dragspotx,dragspoty+1].wall==0)
+		if(board.Spots[dragspotx,dragspoty+1].wall==walliswall)
 			return;
 		if(board.Spots[dragspotx,dragspoty+1].overactive)
 			return;
