@@ -10,9 +10,9 @@ public partial class maingame : MonoBehaviour, IStoreListener
 	{
 		// Candidate spots from spider markers on the board; up to five are held, as the arrays are
 		// sized for.
-		int[] array = new int[5];
-		int[] array2 = new int[5];
-		int num = 0;
+		int[] tx = new int[5];
+		int[] ty = new int[5];
+		int cnt = 0;
 		for (int i = 0; i < 11; i++)
 		{
 			for (int j = 0; j < 11; j++)
@@ -24,9 +24,9 @@ public partial class maingame : MonoBehaviour, IStoreListener
 				{
 					if (board.Spots[j, i].active && board.Spots[j, i].removeactive && board.Spots[j, i].remove == removewebID)
 					{
-						array[num] = j;
-						array2[num] = i;
-						num++;
+						tx[cnt] = j;
+						ty[cnt] = i;
+						cnt++;
 					}
 					else
 					{
@@ -36,29 +36,29 @@ public partial class maingame : MonoBehaviour, IStoreListener
 				}
 			}
 		}
-		int num2 = 0;
+		int pick = 0;
 		// With no usable marker, random spots are tried instead. Range(0, 9) plus 1 gives 1..9, so
 		// the ±1 neighbour checks elsewhere stay inside the 11x11 grid.
-		if (num < 1)
+		if (cnt < 1)
 		{
-			int num3 = 500;
+			int tries = 500;
 			while (true)
 			{
-				array[0] = 1 + UnityEngine.Random.Range(0, 9);
-				array2[0] = 1 + UnityEngine.Random.Range(0, 9);
+				tx[0] = 1 + UnityEngine.Random.Range(0, 9);
+				ty[0] = 1 + UnityEngine.Random.Range(0, 9);
 				// A random spot must be webbed, not being poisoned, unblocked, with no cover other
 				// than a web, holding a real item below 8, and free of any spider.
-				if (board.Spots[array[0], array2[0]].active && board.Spots[array[0], array2[0]].removeactive && board.Spots[array[0], array2[0]].remove == removewebID && board.Spots[array[0], array2[0]].status != piecebeingpoisoned && !board.Spots[array[0], array2[0]].blockactive && (!board.Spots[array[0], array2[0]].overactive || (board.Spots[array[0], array2[0]].overactive && board.Spots[array[0], array2[0]].over == overwebID)) && board.Spots[array[0], array2[0]].item != itemempty && board.Spots[array[0], array2[0]].item != itempoison && board.Spots[array[0], array2[0]].item < 8 && !checkspideronspot(board, array[num2], array2[num2]))
+				if (board.Spots[tx[0], ty[0]].active && board.Spots[tx[0], ty[0]].removeactive && board.Spots[tx[0], ty[0]].remove == removewebID && board.Spots[tx[0], ty[0]].status != piecebeingpoisoned && !board.Spots[tx[0], ty[0]].blockactive && (!board.Spots[tx[0], ty[0]].overactive || (board.Spots[tx[0], ty[0]].overactive && board.Spots[tx[0], ty[0]].over == overwebID)) && board.Spots[tx[0], ty[0]].item != itemempty && board.Spots[tx[0], ty[0]].item != itempoison && board.Spots[tx[0], ty[0]].item < 8 && !checkspideronspot(board, tx[pick], ty[pick]))
 				{
 					break;
 				}
 				// After 500 failed tries no spider is spawned this time.
-				if (--num3 == 0)
+				if (--tries == 0)
 				{
 					break;
 				}
 			}
-			if (num3 == 0)
+			if (tries == 0)
 			{
 				return;
 			}
@@ -67,86 +67,86 @@ public partial class maingame : MonoBehaviour, IStoreListener
 		{
 			// Picks one of the marker spots at random, up to 50 tries, skipping spots a spider
 			// already holds. If all tries fail, nothing spawns.
-			int num5 = 50;
+			int picktries = 50;
 			do
 			{
-				num2 = UnityEngine.Random.Range(0, num);
+				pick = UnityEngine.Random.Range(0, cnt);
 			}
-			while (checkspideronspot(board, array[num2], array2[num2]) && --num5 > 0);
-			if (num5 <= 0)
+			while (checkspideronspot(board, tx[pick], ty[pick]) && --picktries > 0);
+			if (picktries <= 0)
 			{
 				return;
 			}
 		}
 		// The chosen marker is used up so the same spot does not spawn again.
-		if (board.Spots[array[num2], array2[num2]].techactive && board.Spots[array[num2], array2[num2]].tech == techtypespider)
+		if (board.Spots[tx[pick], ty[pick]].techactive && board.Spots[tx[pick], ty[pick]].tech == techtypespider)
 		{
-			board.Spots[array[num2], array2[num2]].techactive = false;
-			board.Spots[array[num2], array2[num2]].tech = 0;
+			board.Spots[tx[pick], ty[pick]].techactive = false;
+			board.Spots[tx[pick], ty[pick]].tech = 0;
 		}
 		// A value of -1 means no free Specials slot, and the spawn is dropped. The sound below
 		// still plays.
-		int num4 = getspecialindex();
-		if (num4 != -1)
+		int sn = getspecialindex();
+		if (sn != -1)
 		{
-			Specials[num4].active = true;
-			Specials[num4].status = specialspider;
-			Specials[num4].state = spiderstatenew;
-			Specials[num4].movespeed = speciallinemovespeed;
-			Specials[num4].xloc = array[num2];
-			Specials[num4].yloc = array2[num2];
-			Specials[num4].addgoop = false;
-			Specials[num4].alpha = 1f;
-			Specials[num4].scale = spiderstartscale;
-			Specials[num4].xoff = 0f;
-			Specials[num4].yoff = 0f;
+			Specials[sn].active = true;
+			Specials[sn].status = specialspider;
+			Specials[sn].state = spiderstatenew;
+			Specials[sn].movespeed = speciallinemovespeed;
+			Specials[sn].xloc = tx[pick];
+			Specials[sn].yloc = ty[pick];
+			Specials[sn].addgoop = false;
+			Specials[sn].alpha = 1f;
+			Specials[sn].scale = spiderstartscale;
+			Specials[sn].xoff = 0f;
+			Specials[sn].yoff = 0f;
 			// Facing codes: 0 up (y falls), 1 right, 2 down, 3 left. The rotation is 90*(4-facing)
 			// mod 360, so facing 0 gives 0, 1 gives 270, 2 gives 180 and 3 gives 90.
-			Specials[num4].facing = UnityEngine.Random.Range(0, 4);
-			Specials[num4].rotation = 90 * (4 - Specials[num4].facing);
-			Specials[num4].rotation %= 360f;
-			Specials[num4].timer = spideranimatetime;
-			Specials[num4].animframe = 0;
+			Specials[sn].facing = UnityEngine.Random.Range(0, 4);
+			Specials[sn].rotation = 90 * (4 - Specials[sn].facing);
+			Specials[sn].rotation %= 360f;
+			Specials[sn].timer = spideranimatetime;
+			Specials[sn].animframe = 0;
 			// The spider starts at screen y 0 and drops to tempyloc, the spot's own y.
 			// handlespider moves it while the state is new.
-			Specials[num4].scrxloc = board.Spots[array[num2], array2[num2]].scrxloc;
-			Specials[num4].tempxloc = board.Spots[array[num2], array2[num2]].scrxloc;
-			Specials[num4].scryloc = 0f;
-			Specials[num4].tempyloc = board.Spots[array[num2], array2[num2]].scryloc;
-			Specials[num4].scrzloc = spiderlayer;
+			Specials[sn].scrxloc = board.Spots[tx[pick], ty[pick]].scrxloc;
+			Specials[sn].tempxloc = board.Spots[tx[pick], ty[pick]].scrxloc;
+			Specials[sn].scryloc = 0f;
+			Specials[sn].tempyloc = board.Spots[tx[pick], ty[pick]].scryloc;
+			Specials[sn].scrzloc = spiderlayer;
 			// Any object left in the reused slot is destroyed first, so each spawn starts with a
 			// fresh sprite object.
-			if (Specials[num4].gobj != null)
+			if (Specials[sn].gobj != null)
 			{
-				UnityEngine.Object.Destroy(Specials[num4].gobj);
-				Specials[num4].gobj = null;
+				UnityEngine.Object.Destroy(Specials[sn].gobj);
+				Specials[sn].gobj = null;
 			}
-			if (Specials[num4].gobj == null)
+			if (Specials[sn].gobj == null)
 			{
-				Specials[num4].gobj = new GameObject();
-				Specials[num4].gobj.name = "Spider";
-				Specials[num4].gobj.transform.SetParent(board.TheBoard.transform);
-				Specials[num4].gobj.AddComponent<SpriteRenderer>();
-				Specials[num4].gobj.GetComponent<SpriteRenderer>().sprite = new Sprite();
+				Specials[sn].gobj = new GameObject();
+				Specials[sn].gobj.name = "Spider";
+				Specials[sn].gobj.transform.SetParent(board.TheBoard.transform);
+				Specials[sn].gobj.AddComponent<SpriteRenderer>();
+				Specials[sn].gobj.GetComponent<SpriteRenderer>().sprite = new Sprite();
 			}
-			Specials[num4].gobj.GetComponent<SpriteRenderer>().sprite = spritetechspider[0];
-			convertscreentodisplayxy(Specials[num4].scrxloc, Specials[num4].scryloc, 1f);
-			Specials[num4].gobj.transform.position = new Vector3(convx, convy, spiderlayer);
-			Specials[num4].gobj.transform.localScale = new Vector3(Specials[num4].scale, Specials[num4].scale, 0f);
-			Specials[num4].gobj.transform.localRotation = Quaternion.identity;
-			Specials[num4].gobj.transform.Rotate(0f, 0f, Specials[num4].rotation);
-			if (Specials[num4].gobjWeb == null)
+			Specials[sn].gobj.GetComponent<SpriteRenderer>().sprite = spritetechspider[0];
+			convertscreentodisplayxy(Specials[sn].scrxloc, Specials[sn].scryloc, 1f);
+			Specials[sn].gobj.transform.position = new Vector3(convx, convy, spiderlayer);
+			Specials[sn].gobj.transform.localScale = new Vector3(Specials[sn].scale, Specials[sn].scale, 0f);
+			Specials[sn].gobj.transform.localRotation = Quaternion.identity;
+			Specials[sn].gobj.transform.Rotate(0f, 0f, Specials[sn].rotation);
+			if (Specials[sn].gobjWeb == null)
 			{
-				Specials[num4].gobjWeb = new GameObject();
-				Specials[num4].gobjWeb.name = "Spiderweb";
-				Specials[num4].gobjWeb.transform.SetParent(board.TheBoard.transform);
-				Specials[num4].gobjWeb.AddComponent<SpriteRenderer>();
-				Specials[num4].gobjWeb.GetComponent<SpriteRenderer>().sprite = new Sprite();
+				Specials[sn].gobjWeb = new GameObject();
+				Specials[sn].gobjWeb.name = "Spiderweb";
+				Specials[sn].gobjWeb.transform.SetParent(board.TheBoard.transform);
+				Specials[sn].gobjWeb.AddComponent<SpriteRenderer>();
+				Specials[sn].gobjWeb.GetComponent<SpriteRenderer>().sprite = new Sprite();
 			}
-			Specials[num4].gobjWeb.GetComponent<SpriteRenderer>().sprite = spritetechspiderweb;
+			Specials[sn].gobjWeb.GetComponent<SpriteRenderer>().sprite = spritetechspiderweb;
 			// The hanging web sits one layer behind the spider at spawn. handlespider removes it
 			// when the drop ends.
-			Specials[num4].gobjWeb.transform.position = new Vector3(convx, convy, spiderlayer + 1f);
+			Specials[sn].gobjWeb.transform.position = new Vector3(convx, convy, spiderlayer + 1f);
 		}
 		playsound(17);
 	}
@@ -157,9 +157,9 @@ public partial class maingame : MonoBehaviour, IStoreListener
 	/// </summary>
 	private void handlespiderpostmove(MVBoard board, int ind)
 	{
-		int[] array = new int[4];
-		int[] array2 = new int[4];
-		int[] array3 = new int[4];
+		int[] tx = new int[4];
+		int[] ty = new int[4];
+		int[] dir = new int[4];
 		if (Specials[ind].state == spiderstatewait)
 		{
 			Specials[ind].state = spiderstatemove;
@@ -179,64 +179,64 @@ public partial class maingame : MonoBehaviour, IStoreListener
 		}
 		else if (Specials[ind].state != spiderstateturn && Specials[ind].state != spiderstatewalk)
 		{
-			int num = 0;
+			int cnt = 0;
 			int xloc = Specials[ind].xloc;
 			int yloc = Specials[ind].yloc;
 			// A web can only be spun onto an open, active, unblocked neighbour that holds a real
 			// item and has no remove yet.
 			if (board.Spots[xloc - 1, yloc].wall == wallisopen && board.Spots[xloc - 1, yloc].active && !board.Spots[xloc - 1, yloc].removeactive && !board.Spots[xloc - 1, yloc].blockactive && board.Spots[xloc - 1, yloc].item != itemempty && board.Spots[xloc - 1, yloc].item != itempoison)
 			{
-				array[num] = xloc - 1;
-				array2[num] = yloc;
-				array3[num] = 3;
-				num++;
+				tx[cnt] = xloc - 1;
+				ty[cnt] = yloc;
+				dir[cnt] = 3;
+				cnt++;
 			}
 			if (board.Spots[xloc + 1, yloc].wall == wallisopen && board.Spots[xloc + 1, yloc].active && !board.Spots[xloc + 1, yloc].removeactive && !board.Spots[xloc + 1, yloc].blockactive && board.Spots[xloc + 1, yloc].item != itemempty && board.Spots[xloc + 1, yloc].item != itempoison)
 			{
-				array[num] = xloc + 1;
-				array2[num] = yloc;
-				array3[num] = 1;
-				num++;
+				tx[cnt] = xloc + 1;
+				ty[cnt] = yloc;
+				dir[cnt] = 1;
+				cnt++;
 			}
 			if (board.Spots[xloc, yloc - 1].wall == wallisopen && board.Spots[xloc, yloc - 1].active && !board.Spots[xloc, yloc - 1].removeactive && !board.Spots[xloc, yloc - 1].blockactive && board.Spots[xloc, yloc - 1].item != itemempty && board.Spots[xloc, yloc - 1].item != itempoison)
 			{
-				array[num] = xloc;
-				array2[num] = yloc - 1;
-				array3[num] = 0;
-				num++;
+				tx[cnt] = xloc;
+				ty[cnt] = yloc - 1;
+				dir[cnt] = 0;
+				cnt++;
 			}
 			if (board.Spots[xloc, yloc + 1].wall == wallisopen && board.Spots[xloc, yloc + 1].active && !board.Spots[xloc, yloc + 1].removeactive && !board.Spots[xloc, yloc + 1].blockactive && board.Spots[xloc, yloc + 1].item != itemempty && board.Spots[xloc, yloc + 1].item != itempoison)
 			{
-				array[num] = xloc;
-				array2[num] = yloc + 1;
-				array3[num] = 2;
-				num++;
+				tx[cnt] = xloc;
+				ty[cnt] = yloc + 1;
+				dir[cnt] = 2;
+				cnt++;
 			}
 			// With no neighbour left to web, the spider tries to walk along existing webs instead.
-			if (num == 0)
+			if (cnt == 0)
 			{
 				movespider(board, ind);
 				return;
 			}
 			// The neighbour straight ahead is preferred. If none lies ahead, one is picked at
 			// random.
-			int num2 = 0;
-			for (; num2 < num; num2++)
+			int wc = 0;
+			for (; wc < cnt; wc++)
 			{
-				if (array3[num2] == Specials[ind].facing)
+				if (dir[wc] == Specials[ind].facing)
 				{
 					break;
 				}
 			}
-			int num3 = (num2 != num) ? num2 : UnityEngine.Random.Range(0, num);
-			int xloc2 = array[num3];
-			int yloc2 = array2[num3];
+			int fc = (wc != cnt) ? wc : UnityEngine.Random.Range(0, cnt);
+			int xloc2 = tx[fc];
+			int yloc2 = ty[fc];
 			// A spider not facing its target only turns this move. The web is spun on a later
 			// move, once it faces that way.
-			if (array3[num3] != Specials[ind].facing)
+			if (dir[fc] != Specials[ind].facing)
 			{
 				Specials[ind].state = spiderstateturn;
-				Specials[ind].webdir = array3[num3];
+				Specials[ind].webdir = dir[fc];
 				return;
 			}
 			playsound(37);
@@ -271,56 +271,56 @@ public partial class maingame : MonoBehaviour, IStoreListener
 	/// </summary>
 	private void movespider(MVBoard board, int ind)
 	{
-		int[] array = new int[4];
-		int[] array2 = new int[4];
-		int[] array3 = new int[4];
-		int num = 0;
+		int[] tx = new int[4];
+		int[] ty = new int[4];
+		int[] dir = new int[4];
+		int cnt = 0;
 		int xloc = Specials[ind].xloc;
 		int yloc = Specials[ind].yloc;
 		if (board.Spots[xloc - 1, yloc].wall == wallisopen && board.Spots[xloc - 1, yloc].active && board.Spots[xloc - 1, yloc].removeactive && board.Spots[xloc - 1, yloc].remove == removewebID && (!board.Spots[xloc - 1, yloc].overactive || (board.Spots[xloc - 1, yloc].overactive && board.Spots[xloc - 1, yloc].over == overwebID)) && board.Spots[xloc - 1, yloc].item != itemempty && board.Spots[xloc - 1, yloc].item != itempoison && !board.Spots[xloc - 1, yloc].blockactive && !checkspideronspot(board, xloc - 1, yloc))
 		{
-			array[num] = xloc - 1;
-			array2[num] = yloc;
-			array3[num] = 3;
-			num++;
+			tx[cnt] = xloc - 1;
+			ty[cnt] = yloc;
+			dir[cnt] = 3;
+			cnt++;
 		}
 		if (board.Spots[xloc + 1, yloc].wall == wallisopen && board.Spots[xloc + 1, yloc].active && board.Spots[xloc + 1, yloc].removeactive && board.Spots[xloc + 1, yloc].remove == removewebID && (!board.Spots[xloc + 1, yloc].overactive || (board.Spots[xloc + 1, yloc].overactive && board.Spots[xloc + 1, yloc].over == overwebID)) && board.Spots[xloc + 1, yloc].item != itemempty && board.Spots[xloc + 1, yloc].item != itempoison && !board.Spots[xloc + 1, yloc].blockactive && !checkspideronspot(board, xloc + 1, yloc))
 		{
-			array[num] = xloc + 1;
-			array2[num] = yloc;
-			array3[num] = 1;
-			num++;
+			tx[cnt] = xloc + 1;
+			ty[cnt] = yloc;
+			dir[cnt] = 1;
+			cnt++;
 		}
 		if (board.Spots[xloc, yloc - 1].wall == wallisopen && board.Spots[xloc, yloc - 1].active && board.Spots[xloc, yloc - 1].removeactive && board.Spots[xloc, yloc - 1].remove == removewebID && (!board.Spots[xloc, yloc - 1].overactive || (board.Spots[xloc, yloc - 1].overactive && board.Spots[xloc, yloc - 1].over == overwebID)) && board.Spots[xloc, yloc - 1].item != itemempty && board.Spots[xloc, yloc - 1].item != itempoison && !board.Spots[xloc, yloc - 1].blockactive && !checkspideronspot(board, xloc, yloc - 1))
 		{
-			array[num] = xloc;
-			array2[num] = yloc - 1;
-			array3[num] = 0;
-			num++;
+			tx[cnt] = xloc;
+			ty[cnt] = yloc - 1;
+			dir[cnt] = 0;
+			cnt++;
 		}
 		if (board.Spots[xloc, yloc + 1].wall == wallisopen && board.Spots[xloc, yloc + 1].active && board.Spots[xloc, yloc + 1].removeactive && board.Spots[xloc, yloc + 1].remove == removewebID && (!board.Spots[xloc, yloc + 1].overactive || (board.Spots[xloc, yloc + 1].overactive && board.Spots[xloc, yloc + 1].over == overwebID)) && board.Spots[xloc, yloc + 1].item != itemempty && board.Spots[xloc, yloc + 1].item != itempoison && !board.Spots[xloc, yloc + 1].blockactive && !checkspideronspot(board, xloc, yloc + 1))
 		{
-			array[num] = xloc;
-			array2[num] = yloc + 1;
-			array3[num] = 2;
-			num++;
+			tx[cnt] = xloc;
+			ty[cnt] = yloc + 1;
+			dir[cnt] = 2;
+			cnt++;
 		}
-		if (num != 0)
+		if (cnt != 0)
 		{
-			int num2 = 0;
-			for (; num2 < num; num2++)
+			int wc = 0;
+			for (; wc < cnt; wc++)
 			{
-				if (array3[num2] == Specials[ind].facing)
+				if (dir[wc] == Specials[ind].facing)
 				{
 					break;
 				}
 			}
-			if (num2 == num)
+			if (wc == cnt)
 			{
-				int num3 = UnityEngine.Random.Range(0, num);
+				int fc = UnityEngine.Random.Range(0, cnt);
 				playsound(40);
 				Specials[ind].state = spiderstateturn;
-				Specials[ind].webdir = array3[num3];
+				Specials[ind].webdir = dir[fc];
 				return;
 			}
 			playsound(36);
@@ -328,10 +328,10 @@ public partial class maingame : MonoBehaviour, IStoreListener
 			// The walk covers 112 units. At 320 units/s in handlespiderwalk that takes 0.35 s.
 			// xloc and yloc change now, so checkspideronspot already sees the target as taken.
 			Specials[ind].distance = 112f;
-			Specials[ind].xloc = array[num2];
-			Specials[ind].yloc = array2[num2];
-			Specials[ind].tempxloc = board.Spots[array[num2], array2[num2]].scrxloc;
-			Specials[ind].tempyloc = board.Spots[array[num2], array2[num2]].scryloc;
+			Specials[ind].xloc = tx[wc];
+			Specials[ind].yloc = ty[wc];
+			Specials[ind].tempxloc = board.Spots[tx[wc], ty[wc]].scrxloc;
+			Specials[ind].tempyloc = board.Spots[tx[wc], ty[wc]].scryloc;
 		}
 	}
 
@@ -400,15 +400,15 @@ public partial class maingame : MonoBehaviour, IStoreListener
 		{
 			piecesstillmoving = true;
 			piecesstillmoving2 = true;
-			// num is the drop time in seconds. With tempyloc 500 and spiderratio 1 it is 2 s: y
+			// droptime is in seconds. With tempyloc 500 and spiderratio 1 it is 2 s: y
 			// grows 250/s and the scale shrinks from spiderstartscale to 1 over the same 2 s.
-			float num = Specials[ind].tempyloc / 250f * spiderratio;
-			float num2 = (spiderstartscale - 1f) / num;
-			num2 *= Time.deltaTime;
-			Specials[ind].scale -= num2;
-			num2 = Specials[ind].tempyloc / num;
-			num2 *= Time.deltaTime;
-			Specials[ind].scryloc += num2;
+			float droptime = Specials[ind].tempyloc / 250f * spiderratio;
+			float amount = (spiderstartscale - 1f) / droptime;
+			amount *= Time.deltaTime;
+			Specials[ind].scale -= amount;
+			amount = Specials[ind].tempyloc / droptime;
+			amount *= Time.deltaTime;
+			Specials[ind].scryloc += amount;
 			Specials[ind].scrzloc = spiderlayer - 5f;
 			Specials[ind].gobj.transform.localScale = new Vector3(Specials[ind].scale, Specials[ind].scale, 0f);
 			convertscreentodisplayxy(Specials[ind].scrxloc, Specials[ind].scryloc, 1f);
@@ -470,22 +470,22 @@ public partial class maingame : MonoBehaviour, IStoreListener
 	/// </summary>
 	private void handlespiderturn(int ind)
 	{
-		int num;
+		int turndir;
 		if (Specials[ind].facing == 0 && Specials[ind].webdir == 3)
 		{
-			num = 0;
+			turndir = 0;
 		}
 		else
 		{
-			int num2 = Specials[ind].facing - Specials[ind].webdir;
-			num = ((num2 <= 0) ? 1 : 0);
+			int diff = Specials[ind].facing - Specials[ind].webdir;
+			turndir = ((diff <= 0) ? 1 : 0);
 		}
-		float num3;
-		if (num == 0)
+		float angle;
+		if (turndir == 0)
 		{
 			// At this rate each 90 degree step takes 0.35 s, the same as one walk.
-			num3 = 257.14285f;
-			Specials[ind].rotation2 += num3 * Time.deltaTime;
+			angle = 257.14285f;
+			Specials[ind].rotation2 += angle * Time.deltaTime;
 			if (Specials[ind].rotation2 >= 90f)
 			{
 				Specials[ind].rotation2 = 0f;
@@ -501,10 +501,10 @@ public partial class maingame : MonoBehaviour, IStoreListener
 				}
 			}
 		}
-		else if (num == 1)
+		else if (turndir == 1)
 		{
-			num3 = 257.14285f;
-			Specials[ind].rotation2 += num3 * Time.deltaTime;
+			angle = 257.14285f;
+			Specials[ind].rotation2 += angle * Time.deltaTime;
 			if (Specials[ind].rotation2 >= 90f)
 			{
 				Specials[ind].rotation2 = 0f;
@@ -520,22 +520,22 @@ public partial class maingame : MonoBehaviour, IStoreListener
 				}
 			}
 		}
-		if (num == 0)
+		if (turndir == 0)
 		{
 			// rotation2 is the progress within the current step. It is added to or taken from the
 			// settled rotation and wrapped into 0..360 for display.
-			num3 = Specials[ind].rotation + Specials[ind].rotation2;
-			if (num3 >= 360f)
+			angle = Specials[ind].rotation + Specials[ind].rotation2;
+			if (angle >= 360f)
 			{
-				num3 -= 360f;
+				angle -= 360f;
 			}
 		}
 		else
 		{
-			num3 = Specials[ind].rotation - Specials[ind].rotation2;
-			if (num3 < 0f)
+			angle = Specials[ind].rotation - Specials[ind].rotation2;
+			if (angle < 0f)
 			{
-				num3 += 360f;
+				angle += 360f;
 			}
 		}
 		Specials[ind].timer -= Time.deltaTime;
@@ -550,7 +550,7 @@ public partial class maingame : MonoBehaviour, IStoreListener
 			Specials[ind].gobj.GetComponent<SpriteRenderer>().sprite = spritetechspider[Specials[ind].animframe];
 		}
 		Specials[ind].gobj.transform.localRotation = Quaternion.identity;
-		Specials[ind].gobj.transform.Rotate(0f, 0f, num3);
+		Specials[ind].gobj.transform.Rotate(0f, 0f, angle);
 		// Once facing matches webdir, the state goes back to move. The next post-move then spins
 		// or walks.
 		if (Specials[ind].facing == Specials[ind].webdir)
@@ -563,24 +563,24 @@ public partial class maingame : MonoBehaviour, IStoreListener
 	{
 		// Fixed at 320 units/s. The last frame overshoots, so the position is snapped to tempxloc
 		// and tempyloc when the distance runs out.
-		float num = 320f;
-		num *= Time.deltaTime;
+		float step = 320f;
+		step *= Time.deltaTime;
 		switch (Specials[ind].facing)
 		{
 		case 0:
-			Specials[ind].scryloc -= num;
+			Specials[ind].scryloc -= step;
 			break;
 		case 1:
-			Specials[ind].scrxloc += num;
+			Specials[ind].scrxloc += step;
 			break;
 		case 2:
-			Specials[ind].scryloc += num;
+			Specials[ind].scryloc += step;
 			break;
 		case 3:
-			Specials[ind].scrxloc -= num;
+			Specials[ind].scrxloc -= step;
 			break;
 		}
-		Specials[ind].distance -= num;
+		Specials[ind].distance -= step;
 		if (Specials[ind].distance < 0f)
 		{
 			Specials[ind].state = spiderstatemove;
@@ -632,9 +632,9 @@ public partial class maingame : MonoBehaviour, IStoreListener
 	/// </summary>
 	private void spawnspiderssolve(MVBoard board)
 	{
-		int[] array = new int[5];
-		int[] array2 = new int[5];
-		int num = 0;
+		int[] tx = new int[5];
+		int[] ty = new int[5];
+		int cnt = 0;
 		for (int i = 0; i < 11; i++)
 		{
 			for (int j = 0; j < 11; j++)
@@ -643,9 +643,9 @@ public partial class maingame : MonoBehaviour, IStoreListener
 				{
 					if (board.Spots[j, i].active && board.Spots[j, i].removeactive && board.Spots[j, i].remove == removewebID)
 					{
-						array[num] = j;
-						array2[num] = i;
-						num++;
+						tx[cnt] = j;
+						ty[cnt] = i;
+						cnt++;
 					}
 					else
 					{
@@ -655,100 +655,100 @@ public partial class maingame : MonoBehaviour, IStoreListener
 				}
 			}
 		}
-		int num2 = 0;
-		int num3;
-		if (num < 1)
+		int pick = 0;
+		int tries;
+		if (cnt < 1)
 		{
-			num3 = 500;
+			tries = 500;
 			while (true)
 			{
-				array[0] = 1 + UnityEngine.Random.Range(0, 9);
-				array2[0] = 1 + UnityEngine.Random.Range(0, 9);
-				if (board.Spots[array[0], array2[0]].active && board.Spots[array[0], array2[0]].removeactive && board.Spots[array[0], array2[0]].remove == removewebID && !board.Spots[array[0], array2[0]].blockactive && (!board.Spots[array[0], array2[0]].overactive || (board.Spots[array[0], array2[0]].overactive && board.Spots[array[0], array2[0]].over == overwebID)) && board.Spots[array[0], array2[0]].item != itemempty && board.Spots[array[0], array2[0]].item != itempoison && board.Spots[array[0], array2[0]].item < 8 && !checkspideronspot(board, array[num2], array2[num2]))
+				tx[0] = 1 + UnityEngine.Random.Range(0, 9);
+				ty[0] = 1 + UnityEngine.Random.Range(0, 9);
+				if (board.Spots[tx[0], ty[0]].active && board.Spots[tx[0], ty[0]].removeactive && board.Spots[tx[0], ty[0]].remove == removewebID && !board.Spots[tx[0], ty[0]].blockactive && (!board.Spots[tx[0], ty[0]].overactive || (board.Spots[tx[0], ty[0]].overactive && board.Spots[tx[0], ty[0]].over == overwebID)) && board.Spots[tx[0], ty[0]].item != itemempty && board.Spots[tx[0], ty[0]].item != itempoison && board.Spots[tx[0], ty[0]].item < 8 && !checkspideronspot(board, tx[pick], ty[pick]))
 				{
 					break;
 				}
-				if (--num3 == 0)
+				if (--tries == 0)
 				{
 					break;
 				}
 			}
-			if (num3 == 0)
+			if (tries == 0)
 			{
 				return;
 			}
 		}
 		else
 		{
-			num3 = 50;
+			tries = 50;
 			do
 			{
-				num2 = UnityEngine.Random.Range(0, num);
+				pick = UnityEngine.Random.Range(0, cnt);
 			}
-			while (checkspideronspot(board, array[num2], array2[num2]) && --num3 > 0);
+			while (checkspideronspot(board, tx[pick], ty[pick]) && --tries > 0);
 			// All 50 tries hit occupied spots, so nothing spawns.
-			if (num3 <= 0)
+			if (tries <= 0)
 			{
 				print("caught bad");
 				return;
 			}
 		}
-		if (board.Spots[array[num2], array2[num2]].techactive && board.Spots[array[num2], array2[num2]].tech == techtypespider)
+		if (board.Spots[tx[pick], ty[pick]].techactive && board.Spots[tx[pick], ty[pick]].tech == techtypespider)
 		{
-			board.Spots[array[num2], array2[num2]].techactive = false;
-			board.Spots[array[num2], array2[num2]].tech = 0;
+			board.Spots[tx[pick], ty[pick]].techactive = false;
+			board.Spots[tx[pick], ty[pick]].tech = 0;
 		}
-		int num4 = getspecialindex();
-		if (num4 != -1)
+		int sn = getspecialindex();
+		if (sn != -1)
 		{
-			Specials[num4].active = true;
-			Specials[num4].status = specialspider;
-			Specials[num4].state = spiderstatenew;
-			Specials[num4].movespeed = speciallinemovespeed;
-			Specials[num4].xloc = array[num2];
-			Specials[num4].yloc = array2[num2];
-			Specials[num4].addgoop = false;
-			Specials[num4].alpha = 1f;
-			Specials[num4].scale = 1f;
-			Specials[num4].xoff = 0f;
-			Specials[num4].yoff = 0f;
-			Specials[num4].facing = UnityEngine.Random.Range(0, 4);
-			Specials[num4].rotation = 90 * (4 - Specials[num4].facing);
-			Specials[num4].rotation %= 360f;
-			Specials[num4].timer = spideranimatetime;
-			Specials[num4].animframe = 0;
-			Specials[num4].scrxloc = board.Spots[array[num2], array2[num2]].scrxloc;
-			Specials[num4].tempxloc = board.Spots[array[num2], array2[num2]].scrxloc;
-			Specials[num4].scryloc = board.Spots[array[num2], array2[num2]].scryloc;
-			Specials[num4].tempyloc = board.Spots[array[num2], array2[num2]].scryloc;
-			Specials[num4].scrzloc = spiderlayer;
-			if (Specials[num4].gobj != null)
+			Specials[sn].active = true;
+			Specials[sn].status = specialspider;
+			Specials[sn].state = spiderstatenew;
+			Specials[sn].movespeed = speciallinemovespeed;
+			Specials[sn].xloc = tx[pick];
+			Specials[sn].yloc = ty[pick];
+			Specials[sn].addgoop = false;
+			Specials[sn].alpha = 1f;
+			Specials[sn].scale = 1f;
+			Specials[sn].xoff = 0f;
+			Specials[sn].yoff = 0f;
+			Specials[sn].facing = UnityEngine.Random.Range(0, 4);
+			Specials[sn].rotation = 90 * (4 - Specials[sn].facing);
+			Specials[sn].rotation %= 360f;
+			Specials[sn].timer = spideranimatetime;
+			Specials[sn].animframe = 0;
+			Specials[sn].scrxloc = board.Spots[tx[pick], ty[pick]].scrxloc;
+			Specials[sn].tempxloc = board.Spots[tx[pick], ty[pick]].scrxloc;
+			Specials[sn].scryloc = board.Spots[tx[pick], ty[pick]].scryloc;
+			Specials[sn].tempyloc = board.Spots[tx[pick], ty[pick]].scryloc;
+			Specials[sn].scrzloc = spiderlayer;
+			if (Specials[sn].gobj != null)
 			{
-				UnityEngine.Object.Destroy(Specials[num4].gobj);
-				Specials[num4].gobj = null;
+				UnityEngine.Object.Destroy(Specials[sn].gobj);
+				Specials[sn].gobj = null;
 			}
-			if (Specials[num4].gobj == null)
+			if (Specials[sn].gobj == null)
 			{
-				Specials[num4].gobj = new GameObject();
-				Specials[num4].gobj.name = "Spider";
-				Specials[num4].gobj.transform.SetParent(board.TheBoard.transform);
-				Specials[num4].gobj.AddComponent<SpriteRenderer>();
-				Specials[num4].gobj.GetComponent<SpriteRenderer>().sprite = new Sprite();
+				Specials[sn].gobj = new GameObject();
+				Specials[sn].gobj.name = "Spider";
+				Specials[sn].gobj.transform.SetParent(board.TheBoard.transform);
+				Specials[sn].gobj.AddComponent<SpriteRenderer>();
+				Specials[sn].gobj.GetComponent<SpriteRenderer>().sprite = new Sprite();
 			}
-			Specials[num4].gobj.GetComponent<SpriteRenderer>().sprite = spritetechspider[0];
-			convertscreentodisplayxy(Specials[num4].scrxloc, Specials[num4].scryloc, 1f);
-			Specials[num4].gobj.transform.position = new Vector3(convx, convy, spiderlayer);
-			Specials[num4].gobj.transform.localScale = new Vector3(Specials[num4].scale, Specials[num4].scale, 0f);
-			Specials[num4].gobj.transform.localRotation = Quaternion.identity;
-			Specials[num4].gobj.transform.Rotate(0f, 0f, Specials[num4].rotation);
+			Specials[sn].gobj.GetComponent<SpriteRenderer>().sprite = spritetechspider[0];
+			convertscreentodisplayxy(Specials[sn].scrxloc, Specials[sn].scryloc, 1f);
+			Specials[sn].gobj.transform.position = new Vector3(convx, convy, spiderlayer);
+			Specials[sn].gobj.transform.localScale = new Vector3(Specials[sn].scale, Specials[sn].scale, 0f);
+			Specials[sn].gobj.transform.localRotation = Quaternion.identity;
+			Specials[sn].gobj.transform.Rotate(0f, 0f, Specials[sn].rotation);
 		}
 		// With no free slot there is no spider, so no web over is laid.
-		if (num4 == -1)
+		if (sn == -1)
 		{
 			return;
 		}
-		int xloc = Specials[num4].xloc;
-		int yloc = Specials[num4].yloc;
+		int xloc = Specials[sn].xloc;
+		int yloc = Specials[sn].yloc;
 		if (!board.Spots[xloc, yloc].overactive)
 		{
 			if (board.Spots[xloc, yloc].gobjOver == null)
