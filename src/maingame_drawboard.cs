@@ -4,22 +4,22 @@ public partial class maingame : MonoBehaviour, IStoreListener
 {
 	private void drawplayboard(MVBoard board)
 	{
-		float num;
-		float num2;
+		float dx;
+		float dy;
 		if (dragspotx != -1)
 		{
 			// Stretch the dragged piece by how far it has moved, in 112-unit cells. A drag of 56
 			// makes it 1.5 times its scale on that axis.
-			num = Mathf.Abs(dragdistx) / 112f;
-			num2 = Mathf.Abs(dragdisty) / 112f;
-			board.Spots[dragspotx, dragspoty].gobjP.transform.localScale = new Vector3((1f + num) * board.Spots[dragspotx, dragspoty].scale, (1f + num2) * board.Spots[dragspotx, dragspoty].scale, 1f);
+			dx = Mathf.Abs(dragdistx) / 112f;
+			dy = Mathf.Abs(dragdisty) / 112f;
+			board.Spots[dragspotx, dragspoty].gobjP.transform.localScale = new Vector3((1f + dx) * board.Spots[dragspotx, dragspoty].scale, (1f + dy) * board.Spots[dragspotx, dragspoty].scale, 1f);
 			// The drag offset is scaled to 60 units per cell and subtracted from the spot's
 			// location. A drag of 56 shifts the piece 30 units.
-			num = dragdistx / 112f;
-			num *= 60f;
-			num2 = dragdisty / 112f;
-			num2 *= 60f;
-			convertscreentodisplayxy(board.Spots[dragspotx, dragspoty].scrxloc - num, board.Spots[dragspotx, dragspoty].scryloc - num2, 1f);
+			dx = dragdistx / 112f;
+			dx *= 60f;
+			dy = dragdisty / 112f;
+			dy *= 60f;
+			convertscreentodisplayxy(board.Spots[dragspotx, dragspoty].scrxloc - dx, board.Spots[dragspotx, dragspoty].scryloc - dy, 1f);
 			// The dragged piece sits 5 in front of the pieces layer so it draws over its
 			// neighbours.
 			board.Spots[dragspotx, dragspoty].gobjP.transform.position = new Vector3(convx, convy, pieceslayer - 5f);
@@ -63,12 +63,12 @@ public partial class maingame : MonoBehaviour, IStoreListener
 							// Random.Range(0, pulse) is truncated to int before subtracting from
 							// 5. For example, pulse 3 gives a tilt or offset of 5, 4 or 3 units,
 							// so a higher pulse shakes the piece harder.
-							float num3 = 5 - (int)UnityEngine.Random.Range(0f, board.Spots[j, i].pulse);
+							float angle = 5 - (int)UnityEngine.Random.Range(0f, board.Spots[j, i].pulse);
 							board.Spots[j, i].gobjP.transform.localRotation = Quaternion.identity;
-							board.Spots[j, i].gobjP.transform.Rotate(0f, 0f, num3);
-							num = 5 - (int)UnityEngine.Random.Range(0f, board.Spots[j, i].pulse);
-							num2 = 5 - (int)UnityEngine.Random.Range(0f, board.Spots[j, i].pulse);
-							convertscreentodisplayxy(board.Spots[j, i].scrxloc + num, board.Spots[j, i].scryloc + board.Spots[j, i].landval * 112f + num2, 1f);
+							board.Spots[j, i].gobjP.transform.Rotate(0f, 0f, angle);
+							dx = 5 - (int)UnityEngine.Random.Range(0f, board.Spots[j, i].pulse);
+							dy = 5 - (int)UnityEngine.Random.Range(0f, board.Spots[j, i].pulse);
+							convertscreentodisplayxy(board.Spots[j, i].scrxloc + dx, board.Spots[j, i].scryloc + board.Spots[j, i].landval * 112f + dy, 1f);
 							board.Spots[j, i].gobjP.transform.position = new Vector3(convx, convy, board.Spots[j, i].scrzloc - 10f);
 							board.Spots[j, i].gobjP.transform.localScale = new Vector3(board.Spots[j, i].scale, board.Spots[j, i].scale, 1f);
 						}
@@ -117,9 +117,9 @@ public partial class maingame : MonoBehaviour, IStoreListener
 						{
 							// Shuffling pieces spin about 654.5 degrees a second, roughly one turn
 							// in 0.55 seconds. The angle is kept within 0 to 360.
-							float num3 = 654.5454f;
-							num3 *= Time.deltaTime;
-							board.Spots[j, i].shufflerotation += num3;
+							float angle = 654.5454f;
+							angle *= Time.deltaTime;
+							board.Spots[j, i].shufflerotation += angle;
 							if (board.Spots[j, i].shufflerotation > 360f)
 							{
 								board.Spots[j, i].shufflerotation -= 360f;
@@ -138,8 +138,8 @@ public partial class maingame : MonoBehaviour, IStoreListener
 							}
 							// A random shrink of up to 0.2 each frame makes the shuffling piece
 							// flicker in size.
-							float num4 = Random.Range(0f, 0.2f);
-							board.Spots[j, i].gobjP.transform.localScale = new Vector3(board.Spots[j, i].sizex * (board.Spots[j, i].scale - num4), board.Spots[j, i].sizey * (board.Spots[j, i].scale - num4), 1f);
+							float shrink = Random.Range(0f, 0.2f);
+							board.Spots[j, i].gobjP.transform.localScale = new Vector3(board.Spots[j, i].sizex * (board.Spots[j, i].scale - shrink), board.Spots[j, i].sizey * (board.Spots[j, i].scale - shrink), 1f);
 							convertscreentodisplayxy(board.Spots[j, i].scrxloc + board.Spots[j, i].shufflerotx - board.Spots[j, i].shufflexo, board.Spots[j, i].scryloc, 1f);
 							board.Spots[j, i].gobjP.transform.position = new Vector3(convx, convy, shufflehandlayer - 5f);
 							board.Spots[j, i].gobjP.GetComponent<Renderer>().material.color = new Color(1f, 1f, 1f, 0.5f);
@@ -325,20 +325,20 @@ public partial class maingame : MonoBehaviour, IStoreListener
 		}
 		// The sprite and transform are rebuilt only when the block is new, changed or has no
 		// object yet. Otherwise it is just re-shown.
-		bool flag = false;
+		bool willset = false;
 		if (!board.Spots[xloc, yloc].blockactive)
 		{
-			flag = true;
+			willset = true;
 		}
 		else if (board.Spots[xloc, yloc].block != item)
 		{
-			flag = true;
+			willset = true;
 		}
 		else if (board.Spots[xloc, yloc].gobjBlock == null)
 		{
-			flag = true;
+			willset = true;
 		}
-		if (flag)
+		if (willset)
 		{
 			if (board.Spots[xloc, yloc].gobjBlock == null)
 			{
@@ -355,17 +355,17 @@ public partial class maingame : MonoBehaviour, IStoreListener
 				// only if it is the first child.
 				if (item >= blockspiritIDspiritfirst && item <= blockspiritIDspiritlast)
 				{
-					GameObject gameObject = Object.Instantiate(Resources.Load("prefab/Urn_Spirit_InUrn", typeof(GameObject))) as GameObject;
-					gameObject.name = "Urn_Spirit_InUrn";
-					gameObject.transform.position = new Vector3(0f, 0f, 1f);
-					gameObject.transform.SetParent(board.Spots[xloc, yloc].gobjBlock.transform);
+					GameObject gobjspirit = Object.Instantiate(Resources.Load("prefab/Urn_Spirit_InUrn", typeof(GameObject))) as GameObject;
+					gobjspirit.name = "Urn_Spirit_InUrn";
+					gobjspirit.transform.position = new Vector3(0f, 0f, 1f);
+					gobjspirit.transform.SetParent(board.Spots[xloc, yloc].gobjBlock.transform);
 				}
 				else if (board.Spots[xloc, yloc].gobjBlock.transform.childCount > 0)
 				{
-					GameObject gameObject2 = board.Spots[xloc, yloc].gobjBlock.transform.GetChild(0).gameObject;
-					if (gameObject2.name.Equals("Urn_Spirit_InUrn"))
+					GameObject gobjchild = board.Spots[xloc, yloc].gobjBlock.transform.GetChild(0).gameObject;
+					if (gobjchild.name.Equals("Urn_Spirit_InUrn"))
 					{
-						Object.Destroy(gameObject2, 0f);
+						Object.Destroy(gobjchild, 0f);
 					}
 				}
 			}
@@ -436,18 +436,18 @@ public partial class maingame : MonoBehaviour, IStoreListener
 		{
 			return;
 		}
-		bool flag = false;
+		bool willset = false;
 		if (!board.Spots[xloc, yloc].overactive)
 		{
-			flag = true;
+			willset = true;
 		}
 		else if (board.Spots[xloc, yloc].over != item)
 		{
-			flag = true;
+			willset = true;
 		}
 		else if (board.Spots[xloc, yloc].gobjOver == null)
 		{
-			flag = true;
+			willset = true;
 		}
 		// A web needs a matching web remove entry. setremovespot may refuse to place one, so the
 		// state is checked again and the web is dropped if it is still missing.
@@ -462,7 +462,7 @@ public partial class maingame : MonoBehaviour, IStoreListener
 				return;
 			}
 		}
-		if (flag)
+		if (willset)
 		{
 			if (board.Spots[xloc, yloc].gobjOver == null)
 			{
@@ -573,24 +573,24 @@ public partial class maingame : MonoBehaviour, IStoreListener
 			}
 			return;
 		}
-		bool flag = false;
+		bool willset = false;
 		if (!board.Spots[xloc, yloc].pieceactive)
 		{
-			flag = true;
+			willset = true;
 		}
 		else if (board.Spots[xloc, yloc].piece != item)
 		{
-			flag = true;
+			willset = true;
 		}
 		else if (board.Spots[xloc, yloc].gobjPiece == null)
 		{
-			flag = true;
+			willset = true;
 		}
 		// In play the editor sprite is never applied and the object stays hidden. Only the piece
 		// data is stored.
 		if (play)
 		{
-			flag = false;
+			willset = false;
 		}
 		// The object is created even in play, so later editor calls always have one to use.
 		if (board.Spots[xloc, yloc].gobjPiece == null)
@@ -602,7 +602,7 @@ public partial class maingame : MonoBehaviour, IStoreListener
 			board.Spots[xloc, yloc].gobjPiece.GetComponent<SpriteRenderer>().sprite = new Sprite();
 			board.Spots[xloc, yloc].gobjPiece.SetActive(false);
 		}
-		if (flag)
+		if (willset)
 		{
 			board.Spots[xloc, yloc].gobjPiece.GetComponent<SpriteRenderer>().sprite = spriteeditorpieces[item];
 			convertscreentodisplayxy(board.Spots[xloc, yloc].scrxloc, board.Spots[xloc, yloc].scryloc, 1f);
@@ -640,38 +640,38 @@ public partial class maingame : MonoBehaviour, IStoreListener
 		}
 		// Hidden items are limited to 5 on the board. A cell that already has one may still be
 		// changed.
-		int num = 0;
+		int hiddencount = 0;
 		for (int i = 0; i < 11; i++)
 		{
 			for (int j = 0; j < 11; j++)
 			{
 				if (board.Spots[j, i].hiddenactive)
 				{
-					num++;
+					hiddencount++;
 				}
 			}
 		}
-		if (num >= 5 && !board.Spots[xloc, yloc].hiddenactive)
+		if (hiddencount >= 5 && !board.Spots[xloc, yloc].hiddenactive)
 		{
 			return;
 		}
-		bool flag = false;
+		bool willset = false;
 		if (!board.Spots[xloc, yloc].hiddenactive)
 		{
-			flag = true;
+			willset = true;
 		}
 		else if (board.Spots[xloc, yloc].hidden != item)
 		{
-			flag = true;
+			willset = true;
 		}
 		else if (board.Spots[xloc, yloc].gobjHidden == null)
 		{
-			flag = true;
+			willset = true;
 		}
 		// As with pieces, play stores the data only and leaves the object hidden.
 		if (play)
 		{
-			flag = false;
+			willset = false;
 		}
 		if (board.Spots[xloc, yloc].gobjHidden == null)
 		{
@@ -682,7 +682,7 @@ public partial class maingame : MonoBehaviour, IStoreListener
 			board.Spots[xloc, yloc].gobjHidden.GetComponent<SpriteRenderer>().sprite = new Sprite();
 			board.Spots[xloc, yloc].gobjHidden.SetActive(false);
 		}
-		if (flag)
+		if (willset)
 		{
 			board.Spots[xloc, yloc].gobjHidden.GetComponent<SpriteRenderer>().sprite = spriteeditorpieces[item];
 			convertscreentodisplayxy(board.Spots[xloc, yloc].scrxloc, board.Spots[xloc, yloc].scryloc, 1f);
