@@ -10,11 +10,11 @@ public partial class maingame : MonoBehaviour, IStoreListener
     {
         int i;
         int j;
-        float num;
-        float num2;
-        float num3;
-        float num4;
-        GameObject gameObject;
+        float gxmin;
+        float gxmax;
+        float gymin;
+        float gymax;
+        GameObject gobj;
 
         // A press held past the trigger time counts as a hover: this whole block only shows hint
         // popups and returns on the first hit. A long press therefore never also fires the release
@@ -90,58 +90,58 @@ public partial class maingame : MonoBehaviour, IStoreListener
                 // The difficulty hint area is one strip: the left edge of Pin1 to the right edge
                 // of Pin5, with the height taken from Pin1 alone. This assumes the pins lie in a
                 // row at the same height.
-                gameObject = GameObject.Find("Editor_Info/Difficulty/Pin1");
+                gobj = GameObject.Find("Editor_Info/Difficulty/Pin1");
 
-                convertdisplaytoscreenxy(gameObject.GetComponent<Renderer>().bounds.center.x, gameObject.GetComponent<Renderer>().bounds.center.y, 1f);
-                num = convx - gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                num3 = convy - gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
-                num4 = convy + gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
+                convertdisplaytoscreenxy(gobj.GetComponent<Renderer>().bounds.center.x, gobj.GetComponent<Renderer>().bounds.center.y, 1f);
+                gxmin = convx - gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                gymin = convy - gobj.GetComponent<Renderer>().bounds.size.y / 2f;
+                gymax = convy + gobj.GetComponent<Renderer>().bounds.size.y / 2f;
 
-                gameObject = GameObject.Find("Editor_Info/Difficulty/Pin5");
+                gobj = GameObject.Find("Editor_Info/Difficulty/Pin5");
 
-                convertdisplaytoscreenxy(gameObject.GetComponent<Renderer>().bounds.center.x, gameObject.GetComponent<Renderer>().bounds.center.y, 1f);
-                num2 = convx + gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
+                convertdisplaytoscreenxy(gobj.GetComponent<Renderer>().bounds.center.x, gobj.GetComponent<Renderer>().bounds.center.y, 1f);
+                gxmax = convx + gobj.GetComponent<Renderer>().bounds.size.x / 2f;
 
-                if (mx > num && mx < num2 && my > num3 && my < num4)
+                if (mx > gxmin && mx < gxmax && my > gymin && my < gymax)
                 {
                     inithintpopup(editormiscstrings[1, 0], editormiscstrings[1, 1], string.Empty, string.Empty, string.Empty, mx, my);
                     return;
                 }
-                gameObject = GameObject.Find("Editor_Info/Banner0");
+                gobj = GameObject.Find("Editor_Info/Banner0");
 
-                convertdisplaytoscreenxy(gameObject.GetComponent<Renderer>().bounds.center.x, gameObject.GetComponent<Renderer>().bounds.center.y, 1f);
-                num = convx - gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                num2 = convx + gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                num3 = convy - gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
-                num4 = convy + gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
+                convertdisplaytoscreenxy(gobj.GetComponent<Renderer>().bounds.center.x, gobj.GetComponent<Renderer>().bounds.center.y, 1f);
+                gxmin = convx - gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                gxmax = convx + gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                gymin = convy - gobj.GetComponent<Renderer>().bounds.size.y / 2f;
+                gymax = convy + gobj.GetComponent<Renderer>().bounds.size.y / 2f;
 
-                if (mx > num && mx < num2 && my > num3 && my < num4)
+                if (mx > gxmin && mx < gxmax && my > gymin && my < gymax)
                 {
                     inithintpopup(editormiscstrings[2, 0], editormiscstrings[2, 1], string.Empty, string.Empty, string.Empty, mx, my);
                     return;
                 }
-                gameObject = GameObject.Find("Editor_Info/Banner1");
-                convertdisplaytoscreenxy(gameObject.GetComponent<Renderer>().bounds.center.x, gameObject.GetComponent<Renderer>().bounds.center.y, 1f);
-                num = convx - gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                num2 = convx + gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                num3 = convy - gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
-                num4 = convy + gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
+                gobj = GameObject.Find("Editor_Info/Banner1");
+                convertdisplaytoscreenxy(gobj.GetComponent<Renderer>().bounds.center.x, gobj.GetComponent<Renderer>().bounds.center.y, 1f);
+                gxmin = convx - gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                gxmax = convx + gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                gymin = convy - gobj.GetComponent<Renderer>().bounds.size.y / 2f;
+                gymax = convy + gobj.GetComponent<Renderer>().bounds.size.y / 2f;
 
-                if (mx > num && mx < num2 && my > num3 && my < num4)
+                if (mx > gxmin && mx < gxmax && my > gymin && my < gymax)
                 {
                     inithintpopup(editormiscstrings[3, 0], editormiscstrings[3, 1], string.Empty, string.Empty, string.Empty, mx, my);
                     return;
                 }
                 // The board type icon is tested last, so its hint appears only when no option
                 // button, pin or banner was hit first.
-                gameObject = GameObject.Find("Editor_Info/Board_Type/Icon");
-                convertdisplaytoscreenxy(gameObject.GetComponent<Renderer>().bounds.center.x, gameObject.GetComponent<Renderer>().bounds.center.y, 1f);
-                num = convx - gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                num2 = convx + gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                num3 = convy - gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
-                num4 = convy + gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
+                gobj = GameObject.Find("Editor_Info/Board_Type/Icon");
+                convertdisplaytoscreenxy(gobj.GetComponent<Renderer>().bounds.center.x, gobj.GetComponent<Renderer>().bounds.center.y, 1f);
+                gxmin = convx - gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                gxmax = convx + gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                gymin = convy - gobj.GetComponent<Renderer>().bounds.size.y / 2f;
+                gymax = convy + gobj.GetComponent<Renderer>().bounds.size.y / 2f;
 
-                if (mx > num && mx < num2 && my > num3 && my < num4)
+                if (mx > gxmin && mx < gxmax && my > gymin && my < gymax)
                 {
                     inithintpopup(editormiscstrings[0, 0], editormiscstrings[0, 1], string.Empty, string.Empty, string.Empty, mx, my);
                     return;
@@ -160,10 +160,10 @@ public partial class maingame : MonoBehaviour, IStoreListener
                 // whether or not the release lands on the same control.
                 for (i = 0; i < 7; i++)
                 {
-                    gameObject = GameObject.Find("Editor_Info/editor_button" + i + "/HL");
-                    if (gameObject != null)
+                    gobj = GameObject.Find("Editor_Info/editor_button" + i + "/HL");
+                    if (gobj != null)
                     {
-                        gameObject.SetActive(false);
+                        gobj.SetActive(false);
                     }
                 }
                 for (i = 0; i < 6; i++)
@@ -179,30 +179,30 @@ public partial class maingame : MonoBehaviour, IStoreListener
             }
             if (currentbuildlayer == buildlayeroptions)
             {
-                gameObject = GameObject.Find("Editor_Info/Creator_Background");
+                gobj = GameObject.Find("Editor_Info/Creator_Background");
 
-                convertdisplaytoscreenxy(gameObject.GetComponent<Renderer>().bounds.center.x, gameObject.GetComponent<Renderer>().bounds.center.y, 1f);
-                num = convx - gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                num2 = convx + gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                num3 = convy - gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
-                num4 = convy + gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
+                convertdisplaytoscreenxy(gobj.GetComponent<Renderer>().bounds.center.x, gobj.GetComponent<Renderer>().bounds.center.y, 1f);
+                gxmin = convx - gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                gxmax = convx + gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                gymin = convy - gobj.GetComponent<Renderer>().bounds.size.y / 2f;
+                gymax = convy + gobj.GetComponent<Renderer>().bounds.size.y / 2f;
 
-                if (mx > num && mx < num2 && my > num3 && my < num4)
+                if (mx > gxmin && mx < gxmax && my > gymin && my < gymax)
                 {
                     playsound(13);
                     initeditorcreatorname(board);
                 }
-                gameObject = GameObject.Find("Editor_Info/Name_Background");
+                gobj = GameObject.Find("Editor_Info/Name_Background");
 
-                convertdisplaytoscreenxy(gameObject.GetComponent<Renderer>().bounds.center.x, gameObject.GetComponent<Renderer>().bounds.center.y, 1f);
-                num = convx - gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                num2 = convx + gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                num3 = convy - gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
-                num4 = convy + gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
+                convertdisplaytoscreenxy(gobj.GetComponent<Renderer>().bounds.center.x, gobj.GetComponent<Renderer>().bounds.center.y, 1f);
+                gxmin = convx - gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                gxmax = convx + gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                gymin = convy - gobj.GetComponent<Renderer>().bounds.size.y / 2f;
+                gymax = convy + gobj.GetComponent<Renderer>().bounds.size.y / 2f;
 
                 // Remixed levels (RemixFromLID not zero) keep the source level's name. Type is
                 // locked the same way further down, but the description stays editable.
-                if (mx > num && mx < num2 && my > num3 && my < num4)
+                if (mx > gxmin && mx < gxmax && my > gymin && my < gymax)
                 {
                     if (board.RemixFromLID != 0)
                     {
@@ -214,15 +214,15 @@ public partial class maingame : MonoBehaviour, IStoreListener
                         initeditorboardname(board);
                     }
                 }
-                gameObject = GameObject.Find("Editor_Info/Desc_Background");
+                gobj = GameObject.Find("Editor_Info/Desc_Background");
 
-                convertdisplaytoscreenxy(gameObject.GetComponent<Renderer>().bounds.center.x, gameObject.GetComponent<Renderer>().bounds.center.y, 1f);
-                num = convx - gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                num2 = convx + gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                num3 = convy - gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
-                num4 = convy + gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
+                convertdisplaytoscreenxy(gobj.GetComponent<Renderer>().bounds.center.x, gobj.GetComponent<Renderer>().bounds.center.y, 1f);
+                gxmin = convx - gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                gxmax = convx + gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                gymin = convy - gobj.GetComponent<Renderer>().bounds.size.y / 2f;
+                gymax = convy + gobj.GetComponent<Renderer>().bounds.size.y / 2f;
 
-                if (mx > num && mx < num2 && my > num3 && my < num4)
+                if (mx > gxmin && mx < gxmax && my > gymin && my < gymax)
                 {
                     playsound(13);
                     initeditorboarddesc(board);
@@ -232,15 +232,15 @@ public partial class maingame : MonoBehaviour, IStoreListener
                 // different path than touchboard.
                 for (i = 1; i < 6; i++)
                 {
-                    gameObject = GameObject.Find("Editor_Info/Difficulty/Pin" + i);
+                    gobj = GameObject.Find("Editor_Info/Difficulty/Pin" + i);
 
-                    convertdisplaytoscreenxy(gameObject.GetComponent<Renderer>().bounds.center.x, gameObject.GetComponent<Renderer>().bounds.center.y, 1f);
-                    num = convx - gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                    num2 = convx + gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                    num3 = convy - gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
-                    num4 = convy + gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
+                    convertdisplaytoscreenxy(gobj.GetComponent<Renderer>().bounds.center.x, gobj.GetComponent<Renderer>().bounds.center.y, 1f);
+                    gxmin = convx - gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                    gxmax = convx + gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                    gymin = convy - gobj.GetComponent<Renderer>().bounds.size.y / 2f;
+                    gymax = convy + gobj.GetComponent<Renderer>().bounds.size.y / 2f;
 
-                    if (mx > num && mx < num2 && my > num3 && my < num4)
+                    if (mx > gxmin && mx < gxmax && my > gymin && my < gymax)
                     {
                         playsound(13);
                         board.Difficulty = i;
@@ -256,15 +256,15 @@ public partial class maingame : MonoBehaviour, IStoreListener
                     // removebottle below change that count only after this loop has run.
                     for (i = 0; i < board.BottleCount; i++)
                     {
-                        gameObject = GameObject.Find("Editor_Info/Banner4/Base/Bottle" + i);
+                        gobj = GameObject.Find("Editor_Info/Banner4/Base/Bottle" + i);
 
-                        convertdisplaytoscreenxy(gameObject.GetComponent<Renderer>().bounds.center.x, gameObject.GetComponent<Renderer>().bounds.center.y, 1f);
-                        num = convx - gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                        num2 = convx + gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                        num3 = convy - gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
-                        num4 = convy + gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
+                        convertdisplaytoscreenxy(gobj.GetComponent<Renderer>().bounds.center.x, gobj.GetComponent<Renderer>().bounds.center.y, 1f);
+                        gxmin = convx - gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                        gxmax = convx + gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                        gymin = convy - gobj.GetComponent<Renderer>().bounds.size.y / 2f;
+                        gymax = convy + gobj.GetComponent<Renderer>().bounds.size.y / 2f;
 
-                        if (mx > num && mx < num2 && my > num3 && my < num4)
+                        if (mx > gxmin && mx < gxmax && my > gymin && my < gymax)
                         {
                             playsound(13);
                             initeditoroverlaypotioninfo(board, i);
@@ -278,37 +278,37 @@ public partial class maingame : MonoBehaviour, IStoreListener
                     gobjArrowDown.SetActive(false);
 
                     convertdisplaytoscreenxy(gobjArrowUp.GetComponent<Renderer>().bounds.center.x, gobjArrowUp.GetComponent<Renderer>().bounds.center.y, 1f);
-                    num = convx - gobjArrowUp.GetComponent<Renderer>().bounds.size.x / 2f;
-                    num2 = convx + gobjArrowUp.GetComponent<Renderer>().bounds.size.x / 2f;
-                    num3 = convy - gobjArrowUp.GetComponent<Renderer>().bounds.size.y / 2f;
-                    num4 = convy + gobjArrowUp.GetComponent<Renderer>().bounds.size.y / 2f;
+                    gxmin = convx - gobjArrowUp.GetComponent<Renderer>().bounds.size.x / 2f;
+                    gxmax = convx + gobjArrowUp.GetComponent<Renderer>().bounds.size.x / 2f;
+                    gymin = convy - gobjArrowUp.GetComponent<Renderer>().bounds.size.y / 2f;
+                    gymax = convy + gobjArrowUp.GetComponent<Renderer>().bounds.size.y / 2f;
 
-                    if (mx > num && mx < num2 && my > num3 && my < num4)
+                    if (mx > gxmin && mx < gxmax && my > gymin && my < gymax)
                     {
                         playsound(13);
                         addbottle(board);
                     }
                     convertdisplaytoscreenxy(gobjArrowDown.GetComponent<Renderer>().bounds.center.x, gobjArrowDown.GetComponent<Renderer>().bounds.center.y, 1f);
-                    num = convx - gobjArrowDown.GetComponent<Renderer>().bounds.size.x / 2f;
-                    num2 = convx + gobjArrowDown.GetComponent<Renderer>().bounds.size.x / 2f;
-                    num3 = convy - gobjArrowDown.GetComponent<Renderer>().bounds.size.y / 2f;
-                    num4 = convy + gobjArrowDown.GetComponent<Renderer>().bounds.size.y / 2f;
+                    gxmin = convx - gobjArrowDown.GetComponent<Renderer>().bounds.size.x / 2f;
+                    gxmax = convx + gobjArrowDown.GetComponent<Renderer>().bounds.size.x / 2f;
+                    gymin = convy - gobjArrowDown.GetComponent<Renderer>().bounds.size.y / 2f;
+                    gymax = convy + gobjArrowDown.GetComponent<Renderer>().bounds.size.y / 2f;
 
-                    if (mx > num && mx < num2 && my > num3 && my < num4)
+                    if (mx > gxmin && mx < gxmax && my > gymin && my < gymax)
                     {
                         playsound(13);
                         removebottle(board);
                     }
                 }
-                gameObject = GameObject.Find("Editor_Info/Board_Type/Icon");
+                gobj = GameObject.Find("Editor_Info/Board_Type/Icon");
 
-                convertdisplaytoscreenxy(gameObject.GetComponent<Renderer>().bounds.center.x, gameObject.GetComponent<Renderer>().bounds.center.y, 1f);
-                num = convx - gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                num2 = convx + gameObject.GetComponent<Renderer>().bounds.size.x / 2f;
-                num3 = convy - gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
-                num4 = convy + gameObject.GetComponent<Renderer>().bounds.size.y / 2f;
+                convertdisplaytoscreenxy(gobj.GetComponent<Renderer>().bounds.center.x, gobj.GetComponent<Renderer>().bounds.center.y, 1f);
+                gxmin = convx - gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                gxmax = convx + gobj.GetComponent<Renderer>().bounds.size.x / 2f;
+                gymin = convy - gobj.GetComponent<Renderer>().bounds.size.y / 2f;
+                gymax = convy + gobj.GetComponent<Renderer>().bounds.size.y / 2f;
 
-                if (mx > num && mx < num2 && my > num3 && my < num4)
+                if (mx > gxmin && mx < gxmax && my > gymin && my < gymax)
                 {
                     if (board.RemixFromLID != 0)
                     {
@@ -533,23 +533,23 @@ public partial class maingame : MonoBehaviour, IStoreListener
                 gobjArrowDown = GameObject.Find("Editor_Info/Banner4/Potions/Arrow_Down_HL");
 
                 convertdisplaytoscreenxy(gobjArrowUp.GetComponent<Renderer>().bounds.center.x, gobjArrowUp.GetComponent<Renderer>().bounds.center.y, 1f);
-                num = convx - gobjArrowUp.GetComponent<Renderer>().bounds.size.x / 2f;
-                num2 = convx + gobjArrowUp.GetComponent<Renderer>().bounds.size.x / 2f;
-                num3 = convy - gobjArrowUp.GetComponent<Renderer>().bounds.size.y / 2f;
-                num4 = convy + gobjArrowUp.GetComponent<Renderer>().bounds.size.y / 2f;
+                gxmin = convx - gobjArrowUp.GetComponent<Renderer>().bounds.size.x / 2f;
+                gxmax = convx + gobjArrowUp.GetComponent<Renderer>().bounds.size.x / 2f;
+                gymin = convy - gobjArrowUp.GetComponent<Renderer>().bounds.size.y / 2f;
+                gymax = convy + gobjArrowUp.GetComponent<Renderer>().bounds.size.y / 2f;
 
-                if (mx > num && mx < num2 && my > num3 && my < num4)
+                if (mx > gxmin && mx < gxmax && my > gymin && my < gymax)
                 {
                     gobjArrowUp.SetActive(true);
                 }
 
                 convertdisplaytoscreenxy(gobjArrowDown.GetComponent<Renderer>().bounds.center.x, gobjArrowDown.GetComponent<Renderer>().bounds.center.y, 1f);
-                num = convx - gobjArrowDown.GetComponent<Renderer>().bounds.size.x / 2f;
-                num2 = convx + gobjArrowDown.GetComponent<Renderer>().bounds.size.x / 2f;
-                num3 = convy - gobjArrowDown.GetComponent<Renderer>().bounds.size.y / 2f;
-                num4 = convy + gobjArrowDown.GetComponent<Renderer>().bounds.size.y / 2f;
+                gxmin = convx - gobjArrowDown.GetComponent<Renderer>().bounds.size.x / 2f;
+                gxmax = convx + gobjArrowDown.GetComponent<Renderer>().bounds.size.x / 2f;
+                gymin = convy - gobjArrowDown.GetComponent<Renderer>().bounds.size.y / 2f;
+                gymax = convy + gobjArrowDown.GetComponent<Renderer>().bounds.size.y / 2f;
 
-                if (mx > num && mx < num2 && my > num3 && my < num4)
+                if (mx > gxmin && mx < gxmax && my > gymin && my < gymax)
                 {
                     gobjArrowDown.SetActive(true);
                 }
@@ -560,8 +560,8 @@ public partial class maingame : MonoBehaviour, IStoreListener
                 {
                     if (editoroptionsbuttonactive[i] == 1 && mx > editoroptionsbuttonx1[i] && mx < editoroptionsbuttonx2[i] && my > editoroptionsbuttony1[i] && my < editoroptionsbuttony2[i])
                     {
-                        gameObject = GameObject.Find("Editor_Info/editor_button" + i + "/HL");
-                        gameObject.SetActive(true);
+                        gobj = GameObject.Find("Editor_Info/editor_button" + i + "/HL");
+                        gobj.SetActive(true);
                     }
                 }
             }
