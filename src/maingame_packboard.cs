@@ -293,7 +293,7 @@ public partial class maingame : UnityEngine.MonoBehaviour, UnityEngine.Purchasin
 
 							if (board.Spots[b, c].removeactive) {
 								jObjSpot.put("rA", 1);
-								jObjSpot.put("rID", board.Spots[b, c].@remove);
+								jObjSpot.put("rID", board.Spots[b, c].remove);
 							}
 
 							if (board.Spots[b, c].hiddenactive) {
@@ -558,7 +558,7 @@ public partial class maingame : UnityEngine.MonoBehaviour, UnityEngine.Purchasin
 									board.Spots[b, c].removeactive = false;
 								} else {
 									board.Spots[b, c].removeactive = true;
-									board.Spots[b, c].@remove = jObjSpot.getInt("rID");
+									board.Spots[b, c].remove = jObjSpot.getInt("rID");
 								}
 							}
 
@@ -860,7 +860,7 @@ public partial class maingame : UnityEngine.MonoBehaviour, UnityEngine.Purchasin
 							board.Spots[a, b].blockactive = false;
 							board.Spots[a, b].block = 0;
 							board.Spots[a, b].removeactive = false;
-							board.Spots[a, b].@remove = 0;
+							board.Spots[a, b].remove = 0;
 							board.Spots[a, b].techactive = false;
 							board.Spots[a, b].tech = 0;
 							board.Spots[a, b].overactive = false;
