@@ -194,8 +194,8 @@ public partial class maingame : MonoBehaviour, IStoreListener
 				board.Spots[j, i].scale = 1f;
 				// Centres are 112 apart. Index 1 sits at gameboardscreenx - 448 and index 9 at +
 				// 448, centring the 9 inner cells on the board position.
-				board.Spots[j, i].scrxloc = gameboardscreenx - 504f + 56f + (float)(j - 1) * 112f;
-				board.Spots[j, i].scryloc = gameboardscreeny - 504f + 56f + (float)(i - 1) * 112f;
+				board.Spots[j, i].scrxloc = gameboardscreenx - 504f + 56f + (j - 1) * 112f;
+				board.Spots[j, i].scryloc = gameboardscreeny - 504f + 56f + (i - 1) * 112f;
 				if (j == 0 || j == 10 || i == 0 || i == 10)
 				{
 					board.Spots[j, i].wall = walliswall;

@@ -16,11 +16,11 @@ private void handlespecial5(MVBoard board, int tx, int ty)
 	// cap after about half a second, and only then does it burst.
 	float speed;
 
-	speed = (float)(0.5f);
+	speed = 0.5f;
 	board.Spots[tx, ty].scale += speed * Time.deltaTime;
-	if (board.Spots[tx, ty].scale > (float)1.25f)
+	if (board.Spots[tx, ty].scale > 1.25f)
 	{
-		board.Spots[tx, ty].scale = (float)1.25f;
+		board.Spots[tx, ty].scale = 1.25f;
 		// The tile is reset before it is cleared, so its timer and layer hold a known state when
 		// the slot is reused.
 		board.Spots[tx, ty].timerset = specialspecialmark2timerseta;
@@ -67,25 +67,25 @@ private void createspecial5explode(MVBoard board, int tx, int ty)
 		Specials[ind].movespeed = special5speed;
 		Specials[ind].state = 0;
 		Specials[ind].stage = 1;
-		Specials[ind].rotation = (float)0;
+		Specials[ind].rotation = 0;
 		// distance is one tile step in pixels, taken from the first piece texture. Vertical beams
 		// use height and horizontal beams use width, so non-square tiles still step one cell at a
 		// time.
-		Specials[ind].distance = (float)texturepieces[0].height;
+		Specials[ind].distance = texturepieces[0].height;
 		Specials[ind].xloc = tx;
 		Specials[ind].yloc = ty;
 		Specials[ind].addgoop = addgoop;
-		Specials[ind].alpha = (float)0.75f;
-		Specials[ind].scale = (float)1.0f;
-		Specials[ind].xoff = (float)0;
-		Specials[ind].yoff = (float)0;
+		Specials[ind].alpha = 0.75f;
+		Specials[ind].scale = 1.0f;
+		Specials[ind].xoff = 0;
+		Specials[ind].yoff = 0;
 		Specials[ind].scrxloc = board.Spots[tx, ty].scrxloc;
 		Specials[ind].tempxloc = board.Spots[tx, ty].scrxloc;
 		Specials[ind].scryloc = board.Spots[tx, ty].scryloc;
 		Specials[ind].tempyloc = board.Spots[tx, ty].scryloc;
 		// Screen y decreases upward here, so the first target for the up beam is one tile height
 		// above the start.
-		Specials[ind].finalyloc = Specials[ind].scryloc - (float)texturepieces[0].height;	
+		Specials[ind].finalyloc = Specials[ind].scryloc - texturepieces[0].height;	
 		Specials[ind].gobj = Instantiate(Resources.Load("prefab/Special5_Explode", typeof(GameObject))) as GameObject;
 		convertscreentodisplayxy(Specials[ind].scrxloc, Specials[ind].scryloc, 1.0f);
 		Specials[ind].gobj.transform.position = new Vector3(convx, convy, specialslayer);  
@@ -103,20 +103,20 @@ private void createspecial5explode(MVBoard board, int tx, int ty)
 		Specials[ind].movespeed = special5speed;
 		Specials[ind].state = 2;
 		Specials[ind].stage = 1;
-		Specials[ind].rotation = (float)180;
-		Specials[ind].distance = (float)texturepieces[0].height;
+		Specials[ind].rotation = 180;
+		Specials[ind].distance = texturepieces[0].height;
 		Specials[ind].xloc = tx;
 		Specials[ind].yloc = ty;
 		Specials[ind].addgoop = addgoop;
-		Specials[ind].alpha = (float)0.75f;
-		Specials[ind].scale = (float)1.0f;
-		Specials[ind].xoff = (float)0;
-		Specials[ind].yoff = (float)0;
+		Specials[ind].alpha = 0.75f;
+		Specials[ind].scale = 1.0f;
+		Specials[ind].xoff = 0;
+		Specials[ind].yoff = 0;
 		Specials[ind].scrxloc = board.Spots[tx, ty].scrxloc;
 		Specials[ind].tempxloc = board.Spots[tx, ty].scrxloc;
 		Specials[ind].scryloc = board.Spots[tx, ty].scryloc;
 		Specials[ind].tempyloc = board.Spots[tx, ty].scryloc;
-		Specials[ind].finalyloc = Specials[ind].scryloc + (float)texturepieces[0].height;	
+		Specials[ind].finalyloc = Specials[ind].scryloc + texturepieces[0].height;	
 		Specials[ind].gobj = Instantiate(Resources.Load("prefab/Special5_Explode", typeof(GameObject))) as GameObject;
 		convertscreentodisplayxy(Specials[ind].scrxloc, Specials[ind].scryloc, 1.0f);
 		Specials[ind].gobj.transform.position = new Vector3(convx, convy, specialslayer);  
@@ -134,20 +134,20 @@ private void createspecial5explode(MVBoard board, int tx, int ty)
 		Specials[ind].movespeed = special5speed;
 		Specials[ind].state = 1;
 		Specials[ind].stage = -1;
-		Specials[ind].rotation = (float)270;
-		Specials[ind].distance = (float)texturepieces[0].width;
+		Specials[ind].rotation = 270;
+		Specials[ind].distance = texturepieces[0].width;
 		Specials[ind].xloc = tx;
 		Specials[ind].yloc = ty;
 		Specials[ind].addgoop = addgoop;
-		Specials[ind].alpha = (float)0.75f;
-		Specials[ind].scale = (float)1.0f;
-		Specials[ind].xoff = (float)0;
-		Specials[ind].yoff = (float)0;
+		Specials[ind].alpha = 0.75f;
+		Specials[ind].scale = 1.0f;
+		Specials[ind].xoff = 0;
+		Specials[ind].yoff = 0;
 		Specials[ind].scrxloc = board.Spots[tx, ty].scrxloc;
 		Specials[ind].tempxloc = board.Spots[tx, ty].scrxloc;
 		Specials[ind].scryloc = board.Spots[tx, ty].scryloc;
 		Specials[ind].tempyloc = board.Spots[tx, ty].scryloc;
-		Specials[ind].finalxloc = Specials[ind].scrxloc + (float)texturepieces[0].width;	
+		Specials[ind].finalxloc = Specials[ind].scrxloc + texturepieces[0].width;	
 		Specials[ind].gobj = Instantiate(Resources.Load("prefab/Special5_Explode", typeof(GameObject))) as GameObject;
 		convertscreentodisplayxy(Specials[ind].scrxloc, Specials[ind].scryloc, 1.0f);
 		Specials[ind].gobj.transform.position = new Vector3(convx, convy, specialslayer);  
@@ -165,20 +165,20 @@ private void createspecial5explode(MVBoard board, int tx, int ty)
 		Specials[ind].movespeed = special5speed;
 		Specials[ind].state = 3;
 		Specials[ind].stage = -1;
-		Specials[ind].rotation = (float)90;
-		Specials[ind].distance = (float)texturepieces[0].width;
+		Specials[ind].rotation = 90;
+		Specials[ind].distance = texturepieces[0].width;
 		Specials[ind].xloc = tx;
 		Specials[ind].yloc = ty;
 		Specials[ind].addgoop = addgoop;
-		Specials[ind].alpha = (float)0.75f;
-		Specials[ind].scale = (float)1.0f;
-		Specials[ind].xoff = (float)0;
-		Specials[ind].yoff = (float)0;
+		Specials[ind].alpha = 0.75f;
+		Specials[ind].scale = 1.0f;
+		Specials[ind].xoff = 0;
+		Specials[ind].yoff = 0;
 		Specials[ind].scrxloc = board.Spots[tx, ty].scrxloc;
 		Specials[ind].tempxloc = board.Spots[tx, ty].scrxloc;
 		Specials[ind].scryloc = board.Spots[tx, ty].scryloc;
 		Specials[ind].tempyloc = board.Spots[tx, ty].scryloc;
-		Specials[ind].finalxloc = Specials[ind].scrxloc - (float)texturepieces[0].width;
+		Specials[ind].finalxloc = Specials[ind].scrxloc - texturepieces[0].width;
 		Specials[ind].gobj = Instantiate(Resources.Load("prefab/Special5_Explode", typeof(GameObject))) as GameObject;
 		convertscreentodisplayxy(Specials[ind].scrxloc, Specials[ind].scryloc, 1.0f);
 		Specials[ind].gobj.transform.position = new Vector3(convx, convy, specialslayer);  
@@ -198,7 +198,7 @@ private void handlespecial5explode(MVBoard board, int ind)
 	// frame's deltaTime.
 	if (Specials[ind].state == 0)
 	{
-		speed = (float)((float)Specials[ind].distance / Specials[ind].movespeed);
+		speed = Specials[ind].distance / Specials[ind].movespeed;
 		speed *= Time.deltaTime;
 		Specials[ind].scryloc -= speed;
 		// Crossing finalyloc means the beam entered the next row; the new target is set from the
@@ -206,7 +206,7 @@ private void handlespecial5explode(MVBoard board, int ind)
 		if (Specials[ind].scryloc < Specials[ind].finalyloc)
 		{			
 			// new location
-			Specials[ind].finalyloc = Specials[ind].scryloc - (float)texturepieces[0].height;
+			Specials[ind].finalyloc = Specials[ind].scryloc - texturepieces[0].height;
 			Specials[ind].yloc--;
 			// The band widens by two each row, one tile per side. Up and down beams start at stage
 			// 1, so the first row cleared is 3 wide, then 5, then 7.
@@ -238,13 +238,13 @@ private void handlespecial5explode(MVBoard board, int ind)
 	}
 	else if (Specials[ind].state == 2)
 	{
-		speed = (float)((float)Specials[ind].distance / Specials[ind].movespeed);
+		speed = Specials[ind].distance / Specials[ind].movespeed;
 		speed *= Time.deltaTime;
 		Specials[ind].scryloc += speed;
 		if (Specials[ind].scryloc > Specials[ind].finalyloc)
 		{			
 			// new location
-			Specials[ind].finalyloc = Specials[ind].scryloc + (float)texturepieces[0].height;
+			Specials[ind].finalyloc = Specials[ind].scryloc + texturepieces[0].height;
 			Specials[ind].yloc++;
 			Specials[ind].stage += 2;
 			if (Specials[ind].yloc > 9)
@@ -267,13 +267,13 @@ private void handlespecial5explode(MVBoard board, int ind)
 	}
 	else if (Specials[ind].state == 1)
 	{
-		speed = (float)((float)Specials[ind].distance / Specials[ind].movespeed);
+		speed = Specials[ind].distance / Specials[ind].movespeed;
 		speed *= Time.deltaTime;
 		Specials[ind].scrxloc += speed;
 		if (Specials[ind].scrxloc > Specials[ind].finalxloc)
 		{			
 			// new location
-			Specials[ind].finalxloc = Specials[ind].scrxloc + (float)texturepieces[0].width;
+			Specials[ind].finalxloc = Specials[ind].scrxloc + texturepieces[0].width;
 			Specials[ind].xloc++;
 			// Sideways beams start at stage -1, so the first column they enter clears a 1-tall
 			// band (stage 1), then 3, then 5. This lags the vertical beams by one step.
@@ -298,13 +298,13 @@ private void handlespecial5explode(MVBoard board, int ind)
 	}
 	else if (Specials[ind].state == 3)
 	{
-		speed = (float)((float)Specials[ind].distance / Specials[ind].movespeed);
+		speed = Specials[ind].distance / Specials[ind].movespeed;
 		speed *= Time.deltaTime;
 		Specials[ind].scrxloc -= speed;
 		if (Specials[ind].scrxloc < Specials[ind].finalxloc)
 		{			
 			// new location
-			Specials[ind].finalxloc = Specials[ind].scrxloc - (float)texturepieces[0].width;
+			Specials[ind].finalxloc = Specials[ind].scrxloc - texturepieces[0].width;
 			Specials[ind].xloc--;
 			Specials[ind].stage += 2;
 			if (Specials[ind].xloc < 1)
@@ -678,19 +678,19 @@ private void  createspecialtarotboostingame(MVBoard board, int tid)
 		Specials[ind].state = specialboosttarotmove;
 		Specials[ind].timer = specialboosttarotmovetime;
 		Specials[ind].movetime = specialboosttarotdelaytime;
-		Specials[ind].alpha = (float)1.0f;
-		Specials[ind].scale = (float)1.0f;
-		Specials[ind].rotation = (float)0;
-		Specials[ind].xoff = (float)0;
-		Specials[ind].yoff = (float)0;
+		Specials[ind].alpha = 1.0f;
+		Specials[ind].scale = 1.0f;
+		Specials[ind].rotation = 0;
+		Specials[ind].xoff = 0;
+		Specials[ind].yoff = 0;
 		Specials[ind].scrxloc = convx;
 		Specials[ind].scryloc = convy;
 		// The card flies to just inside the panel's right edge, 20 pixels in, at mid-screen
 		// height.
 		Specials[ind].finalxloc = (float)gameinfox + gobjGameInfo.GetComponent<Renderer>().bounds.size.x / 2 - 20;
 		Specials[ind].finalyloc = (float)wysize/2;
-		Specials[ind].movedistancex = (float)Specials[ind].finalxloc - Specials[ind].scrxloc;
-		Specials[ind].movedistancey = (float)Specials[ind].finalyloc - Specials[ind].scryloc;
+		Specials[ind].movedistancex = Specials[ind].finalxloc - Specials[ind].scrxloc;
+		Specials[ind].movedistancey = Specials[ind].finalyloc - Specials[ind].scryloc;
 		Specials[ind].gobj = Instantiate(Resources.Load("prefab/Ingame_Boost_Tarot" + tid, typeof(GameObject))) as GameObject;
 		convertscreentodisplayxy(Specials[ind].scrxloc, Specials[ind].scryloc, 1.0f);
 		Specials[ind].gobj.transform.position = new Vector3(convx, convy, touchlayer);

@@ -121,12 +121,12 @@ public partial class maingame : MonoBehaviour, IStoreListener
 							// Kept in 0..360 so the degree value never grows unbounded;
 							// 0.017453292 is pi/180, converting degrees to radians for Mathf.Sin.
 							Specials[loop].signwave=Specials[loop].signwave%360.0f;
-							Specials[loop].scryloc=Specials[loop].tempyloc+(Mathf.Sin((float)((float)Specials[loop].signwave*0.017453292f))*speciallinesignvalue);
+							Specials[loop].scryloc=Specials[loop].tempyloc+(Mathf.Sin(Specials[loop].signwave*0.017453292f)*speciallinesignvalue);
 							
 							// Pixels per second is one piece width divided by movespeed, so
 							// movespeed is seconds per cell; with a 64 pixel piece and movespeed
 							// 0.25 the sweep moves 256 pixels a second.
-							tvar=(float)((float)texturepieces[0].width/Specials[loop].movespeed);			// make the movement above the number of pieces moved per second
+							tvar=texturepieces[0].width/Specials[loop].movespeed;			// make the movement above the number of pieces moved per second
 							tvar*=Time.deltaTime;
 							Specials[loop].scrxloc-=tvar;
 							// Crossing finalxloc means the sweep has reached the next cell; only
@@ -195,9 +195,9 @@ public partial class maingame : MonoBehaviour, IStoreListener
 						{
 							Specials[loop].signwave+=(Time.deltaTime*360.0f);				// do the sine wave
 							Specials[loop].signwave=Specials[loop].signwave%360.0f;
-							Specials[loop].scryloc=Specials[loop].tempyloc+(Mathf.Sin((float)((float)Specials[loop].signwave*0.017453292f))*speciallinesignvalue);
+							Specials[loop].scryloc=Specials[loop].tempyloc+(Mathf.Sin(Specials[loop].signwave*0.017453292f)*speciallinesignvalue);
 							
-							tvar=(float)((float)texturepieces[0].width/Specials[loop].movespeed);			// make the movement above the number of pieces moved per second
+							tvar=texturepieces[0].width/Specials[loop].movespeed;			// make the movement above the number of pieces moved per second
 							tvar*=Time.deltaTime;
 							Specials[loop].scrxloc+=tvar;
 							if(Specials[loop].scrxloc>=Specials[loop].finalxloc)
@@ -256,9 +256,9 @@ public partial class maingame : MonoBehaviour, IStoreListener
 						{
 							Specials[loop].signwave+=(Time.deltaTime*360.0f);				// do the sine wave
 							Specials[loop].signwave=Specials[loop].signwave%360.0f;
-							Specials[loop].scrxloc=Specials[loop].tempxloc+(Mathf.Sin((float)((float)Specials[loop].signwave*0.017453292f))*speciallinesignvalue);
+							Specials[loop].scrxloc=Specials[loop].tempxloc+(Mathf.Sin(Specials[loop].signwave*0.017453292f)*speciallinesignvalue);
 							
-							tvar=(float)((float)texturepieces[0].width/Specials[loop].movespeed);			// make the movement above the number of pieces moved per second
+							tvar=texturepieces[0].width/Specials[loop].movespeed;			// make the movement above the number of pieces moved per second
 							tvar*=Time.deltaTime;
 							Specials[loop].scryloc-=tvar;
 							if(Specials[loop].scryloc<=Specials[loop].finalyloc)
@@ -317,9 +317,9 @@ public partial class maingame : MonoBehaviour, IStoreListener
 						{
 							Specials[loop].signwave+=(Time.deltaTime*360.0f);				// do the sine wave
 							Specials[loop].signwave=Specials[loop].signwave%360.0f;
-							Specials[loop].scrxloc=Specials[loop].tempxloc+(Mathf.Sin((float)((float)Specials[loop].signwave*0.017453292f))*speciallinesignvalue);
+							Specials[loop].scrxloc=Specials[loop].tempxloc+(Mathf.Sin(Specials[loop].signwave*0.017453292f)*speciallinesignvalue);
 							
-							tvar=(float)((float)texturepieces[0].width/Specials[loop].movespeed);			// make the movement above the number of pieces moved per second
+							tvar=texturepieces[0].width/Specials[loop].movespeed;			// make the movement above the number of pieces moved per second
 							tvar*=Time.deltaTime;
 							Specials[loop].scryloc+=tvar;
 							if(Specials[loop].scryloc>=Specials[loop].finalyloc)
@@ -391,11 +391,11 @@ public partial class maingame : MonoBehaviour, IStoreListener
 						piecesstillmoving2=true;
 						// distx and disty are covered once per movespeed seconds; the flight
 						// length is set by timer, not by reaching the target.
-						tvar=(float)((float)Specials[loop].distx/Specials[loop].movespeed);			// make the movement above the number of pieces moved per second
+						tvar=Specials[loop].distx/Specials[loop].movespeed;			// make the movement above the number of pieces moved per second
 						tvar*=Time.deltaTime;
 						Specials[loop].scrxloc+=tvar;
 
-						tvar=(float)((float)Specials[loop].disty/Specials[loop].movespeed);			// make the movement above the number of pieces moved per second
+						tvar=Specials[loop].disty/Specials[loop].movespeed;			// make the movement above the number of pieces moved per second
 						tvar*=Time.deltaTime;
 						Specials[loop].scryloc+=tvar;
 						
@@ -544,8 +544,8 @@ public partial class maingame : MonoBehaviour, IStoreListener
 							// The bezier point is rotated by rotation degrees around the stored
 							// start point; y is subtracted because screen y grows downward.
 							scaleval=Specials[loop].rotation*0.017453292f;
-							ssval=Mathf.Sin((float)scaleval);
-							cval=Mathf.Cos((float)scaleval);
+							ssval=Mathf.Sin(scaleval);
+							cval=Mathf.Cos(scaleval);
 							xval=Specials[loop].lastscrxloc+((Specials[loop].scrxloc*cval)-(Specials[loop].scryloc*ssval));
 							yval=Specials[loop].lastscryloc-((Specials[loop].scrxloc*ssval)+(Specials[loop].scryloc*cval));
 							
@@ -607,8 +607,8 @@ public partial class maingame : MonoBehaviour, IStoreListener
 							getbezierpoint(loop,Specials[loop].pt,Specials[loop].bezierval,Specials[loop].scale);
 							
 							scaleval=Specials[loop].rotation*0.017453292f;
-							ssval=Mathf.Sin((float)scaleval);
-							cval=Mathf.Cos((float)scaleval);
+							ssval=Mathf.Sin(scaleval);
+							cval=Mathf.Cos(scaleval);
 							xval=Specials[loop].lastscrxloc+((Specials[loop].scrxloc*cval)-(Specials[loop].scryloc*ssval));
 							yval=Specials[loop].lastscryloc-((Specials[loop].scrxloc*ssval)+(Specials[loop].scryloc*cval));
 							
