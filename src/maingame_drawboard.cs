@@ -83,9 +83,9 @@ public partial class maingame : MonoBehaviour, IStoreListener
 							board.Spots[j, i].gobjP.transform.localRotation = Quaternion.identity;
 							board.Spots[j, i].gobjP.transform.Rotate(0f, 0f, GSProtation);
 						}
-						// This if/else pairs only with the mimic check. The else skips a destroyer
-						// explosion at substatus 2 or more, so its faded colour is kept.
-						if (board.Spots[j, i].status == piecemimicexplode && board.Spots[j, i].substatus >= 2)
+						// The mimic check chains on the destroyer's, so the else leaves a destroyer
+						// explosion at substatus 2 or more with its faded colour.
+						else if (board.Spots[j, i].status == piecemimicexplode && board.Spots[j, i].substatus >= 2)
 						{
 							convertscreentodisplayxy(board.Spots[j, i].scrxloc, board.Spots[j, i].scryloc, 1f);
 							board.Spots[j, i].gobjP.transform.position = new Vector3(convx, convy, board.Spots[j, i].scrzloc - 10f);
@@ -94,7 +94,7 @@ public partial class maingame : MonoBehaviour, IStoreListener
 							board.Spots[j, i].gobjP.transform.Rotate(0f, 0f, GSProtation);
 							board.Spots[j, i].gobjP.GetComponent<Renderer>().material.color = new Color(board.Spots[j, i].colorR, board.Spots[j, i].colorG, board.Spots[j, i].colorB, board.Spots[j, i].alpha);
 						}
-						else if (board.Spots[j, i].status != piecedestroyerexplode || board.Spots[j, i].substatus < 2)
+						else
 						{
 							board.Spots[j, i].gobjP.GetComponent<Renderer>().material.color = new Color(1f, 1f, 1f, board.Spots[j, i].alpha);
 						}
