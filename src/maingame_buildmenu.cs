@@ -74,8 +74,8 @@ public partial class maingame : MonoBehaviour
 		activateeditorshelf();
 		currentbuildlayer = -1;
 		switchbuildlayer(EditBoard, layer);
-		// The selector starts at the shelf x location in the closed state; switchbuildlayer then
-		// sets it opening or closing and handleeditorselector animates it.
+		// Whatever switchbuildlayer set, the selector starts closed at the shelf x location: the
+		// editor opens on the options or board layer, which have no selector.
 		editorselectorx = editorshelfxloc;
 		editorselectorstatus = editorselectorstatusclosed;
 	}

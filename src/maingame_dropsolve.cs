@@ -1010,6 +1010,10 @@ public partial class maingame : MonoBehaviour, IStoreListener
 											{
 												processsolveeventSpecial1(board);
 											}
+											if(solveeventtype[solveevent]==solveeventtypeSpecial2)
+											{
+												processsolveeventSpecial2(board);
+											}
 										}
 									}
 								}

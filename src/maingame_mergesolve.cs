@@ -982,4 +982,59 @@ public partial class maingame : MonoBehaviour, IStoreListener
         destroypiecesolve(board, midx, midy, powerflagitems + powerflagblocks, 1, solveeventaddgoop[solveevent]);
 
     }
+
+    /// <summary>
+    /// A mimic hit while solving: as in play, it picks a random idle basic potion of a colour other
+    /// than its own (itemextra) and turns every potion of that colour into its own colour, then goes.
+    /// </summary>
+    void processsolveeventSpecial2(MVBoard board)
+    {
+        int randomx;
+        int randomy;
+        int basicx = -1;
+        int basicy = -1;
+        int count = 1500;
+        int midx = solveeventx[solveevent];
+        int midy = solveeventy[solveevent];
+        while (true)
+        {
+            randomx = Random.Range(0, 9) + 1;
+            randomy = Random.Range(0, 9) + 1;
+            if (board.Spots[randomx, randomy].active && board.Spots[randomx, randomy].status == pieceidle && board.Spots[randomx, randomy].itemtype == itemtypebasic && board.Spots[randomx, randomy].item < 8 && board.Spots[randomx, randomy].item != board.Spots[midx, midy].itemextra)
+            {
+                basicx = randomx;
+                basicy = randomy;
+                break;
+            }
+            count -= 1;
+            if (count < 1)
+            {
+                break;
+            }
+        }
+        if (basicx != -1)
+        {
+            board.Spots[midx, midy].curmatchitem = board.Spots[basicx, basicy].item;
+            board.Spots[midx, midy].curmatchitemtype = board.Spots[basicx, basicy].itemtype;
+            board.Spots[midx, midy].curmatchitemplus = board.Spots[basicx, basicy].itemplus;
+            board.Spots[midx, midy].curmatchitemextra = board.Spots[midx, midy].itemextra;
+            for (int i = 0; i < 11; i++)
+            {
+                for (int z = 0; z < 11; z++)
+                {
+                    if (board.Spots[i, z].active && board.Spots[i, z].status == pieceidle && !board.Spots[i, z].blockactive && (!board.Spots[i, z].overactive || overcanmatch[board.Spots[i, z].over] == 1) && board.Spots[i, z].item == board.Spots[midx, midy].curmatchitem)
+                    {
+                        initspecialspecial2solve(board, midx, midy, i, z);
+                    }
+                }
+            }
+        }
+
+        board.Spots[midx, midy].active = false;
+        if (board.Spots[midx, midy].gobjP != null)
+        {
+            board.Spots[midx, midy].gobjP.SetActive(false);
+        }
+        destroypiecesolve(board, midx, midy, powerflagitems + powerflagblocks, 1, solveeventaddgoop[solveevent]);
+    }
 }

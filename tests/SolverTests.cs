@@ -93,6 +93,23 @@ public class SolverTests : EditorGameTest
 		Assert.False(b.Spots[5, 1].active || b.Spots[5, 9].active);
 	}
 
+	// A mimic hit while solving turns every potion of one other colour into its own colour, then
+	// goes.
+	[Fact]
+	public void MimicEventTurnsOneColourIntoItsOwn()
+	{
+		MVBoard b = Board();
+		b.Spots[5, 5].item = maingame.itemspecial2;
+		b.Spots[5, 5].itemtype = maingame.itemtypespecial2;
+		b.Spots[5, 5].itemextra = 1;
+		Event(b, maingame.solveeventtypeSpecial2, 5, 5);
+		Assert.False(b.Spots[5, 5].active);
+		int[] count = new int[4];
+		for (int y = 1; y <= 9; y++) for (int x = 1; x <= 9; x++) if (b.Spots[x, y].active) count[b.Spots[x, y].item]++;
+		Assert.Contains(0, new[] { count[0], count[2], count[3] });
+		Assert.Equal(80, count[0] + count[1] + count[2] + count[3]);
+	}
+
 	// Settling after a diagonal slide: a drop reports that a piece fell into the cell.
 	[Fact]
 	public void DropReportsThePieceThatFell()
